@@ -1,0 +1,26 @@
+using UnityEngine;
+using System.Collections;
+
+public class CFX_ShurikenThreadFix : MonoBehaviour
+{
+	private ParticleSystem[] systems;
+
+	/// <summary>
+	/// Emission is turned off on enable and restored one frame later, when Play(true) also starts
+	/// the child systems.
+	/// </summary>
+	void OnEnable() {
+		systems = GetComponentsInChildren<ParticleSystem>();
+		foreach (var ps in systems)
+			ps.enableEmission = false;
+		StartCoroutine("WaitFrame");
+	}
+
+	IEnumerator WaitFrame () {
+		yield return null;
+		foreach (var ps in systems) {
+			ps.enableEmission = true;
+			ps.Play (true);
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class MC_AutoRotate : MonoBehaviour {
+
+    public Vector3 rotation; 
+    void Update()
+    {
+        // rotation is in degrees per second; scaling by deltaTime keeps the speed independent of
+        // frame rate.
+        transform.Rotate(rotation * Time.deltaTime); 
+    }
+}
