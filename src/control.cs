@@ -303,11 +303,11 @@ public class control : MonoBehaviour {
 	private void reklamaStart()
 	{
 		// Ads depend on shots fired and are checked only when the magazine is lowered; shootbroj
-		// is never reset here, so after 8 shots every lowering shows one.
+		// starts again from 0, so one lowering after every 8 shots shows one.
 		if (shootbroj >= 8)
 		{
 			Debug.Log ("REKLAMA HOME");
-			countreklama = 0;
+			shootbroj = 0;
 			if(!Application.isEditor)
 			{
 				using(AndroidJavaClass javaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
