@@ -334,8 +334,8 @@ public class _menu : MonoBehaviour {
 						toyGunsA.Play("ExitA");
 					}
 
-					// Holder 9 plays no zoom animation, unlike the others.
 					if(hit.collider.gameObject.name == HolderObj9.name){
+						HolderObj9A.Play("zoom");
 						_TheGame.ToyInt = 9;
 						_TheGame.MenuInt = 2;
 						_TheGame.changeMenu = true;
