@@ -19,10 +19,10 @@ public class MiniGameSceneScript : MonoBehaviour {
     public static int miniGamesLoads;
 
     /// <summary>
-    /// This is an instance field, so it is false in each new menu object and miniGamesLoads is
-    /// reset to -1 on every menu load.
+    /// Static, so it outlives each menu object and miniGamesLoads is reset to -1 only on the app's
+    /// first menu load.
     /// </summary>
-    bool appAlreadyStarted;
+    static bool appAlreadyStarted;
 
     private string miniGameName;
     public static bool prviUlazUIgru;

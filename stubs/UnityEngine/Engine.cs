@@ -524,7 +524,7 @@ namespace UnityEngine
 		}
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public T[] GetComponents<T>() { var l = new List<T>(); foreach (Component c in components) if (c is T t) l.Add(t); return l.ToArray(); }
-		public T GetComponentInChildren<T>() { T[] a = GetComponentsInChildren<T>(); return a.Length > 0 ? a[0] : default; }
+		public T GetComponentInChildren<T>(bool includeInactive = false) { T[] a = GetComponentsInChildren<T>(includeInactive); return a.Length > 0 ? a[0] : default; }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			var l = new List<T>();
@@ -584,7 +584,7 @@ namespace UnityEngine
 		public Component GetComponent(Type t) => gameObject.GetComponent(t);
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
+		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 
 		internal override void DestroyNow()
