@@ -46,6 +46,42 @@ static class Build
 		return cam.GetComponent<Camera>();
 	}
 
+	/// <summary>Gives each unset public field of a scene script a plain part: a clip, sprite, text, image,
+	/// sound or particle object, a transform, or a game object, inactive like a menu that is not showing.</summary>
+	public static T Fill<T>(T mb) where T : MonoBehaviour
+	{
+		foreach (FieldInfo f in mb.GetType().GetFields())
+		{
+			if (f.IsStatic || f.GetValue(mb) != null) continue;
+			Type t = f.FieldType;
+			object v = t == typeof(AudioClip) ? new AudioClip(f.Name)
+				: t == typeof(Sprite) ? new Sprite(f.Name)
+				: t == typeof(Gradient) ? new Gradient()
+				: t == typeof(GameObject) ? Off(f.Name)
+				: t == typeof(Transform) ? Obj(f.Name).transform
+				: t == typeof(RectTransform) ? Obj(f.Name, null, 0, 0, typeof(RectTransform)).transform
+				: typeof(Component).IsAssignableFrom(t) && !typeof(MonoBehaviour).IsAssignableFrom(t) ? Obj(f.Name, null, 0, 0, t).GetComponent(t)
+				: null;
+			if (v != null) f.SetValue(mb, v);
+		}
+		return mb;
+	}
+
+	/// <summary>A tap anywhere on the screen.</summary>
+	public static void Click() { Host.Press(); Host.Frame(); Host.Release(); Host.Frame(); }
+	public static void Escape() { Host.Key(KeyCode.Escape); Host.Frame(); }
+	public static Collider2D Coll(string name) => GameObject.Find(name).GetComponent<Collider2D>();
+	public static Collider2D Coll(Component c) => c.GetComponent<Collider2D>();
+	public static Collider2D Coll(GameObject go) => go.GetComponent<Collider2D>();
+
+	/// <summary>A portrait mini-game scene, built and loaded.</summary>
+	public static void Portrait(Action scene)
+	{
+		Screen.width = 720; Screen.height = 1280;
+		Host.Load(scene);
+		Host.Frame();
+	}
+
 	public static void Tap(GameObject go) => Host.Tap(go.transform.position);
 	public static void Tap(string name) => Tap(GameObject.Find(name));
 
