@@ -241,8 +241,8 @@ public class SnakeCamControl : MonoBehaviour
             eatables[i].transform.position = new Vector2(blockXPositions[i], transform.position.y + eatableYoffsets[Random.Range(0, eatableYoffsets.Length)]);
             if (Random.Range(0, 100) < 5f)
             {
-                eatables[1].GetComponent<SpriteRenderer>().sprite = diamondSprite;
-                eatables[1].name = "Diamond";
+                eatables[i].GetComponent<SpriteRenderer>().sprite = diamondSprite;
+                eatables[i].name = "Diamond";
             }
             else
             {

@@ -30,6 +30,14 @@ static class Build
 	public static T Add<T>(string name, Transform parent = null, params Type[] types) where T : Component =>
 		Obj(name, parent, 0, 0, types).AddComponent<T>();
 
+	/// <summary>A 2D trigger collider the host reports contacts with.</summary>
+	public static GameObject Trigger(string name, Transform parent = null, float x = 0, float y = 0)
+	{
+		GameObject go = Obj(name, parent, x, y, typeof(BoxCollider2D));
+		go.GetComponent<Collider2D>().isTrigger = true;
+		return go;
+	}
+
 	public static GameObject Off(string name, Transform parent = null)
 	{
 		GameObject go = Obj(name, parent);

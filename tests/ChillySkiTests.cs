@@ -8,30 +8,23 @@ public class ChillySkiTests
 {
 	static ChillySkiMain m;
 
-	static GameObject Trigger(string name, float y = 0)
-	{
-		GameObject go = Build.Obj(name, null, 0, y, typeof(BoxCollider2D));
-		go.GetComponent<Collider2D>().isTrigger = true;
-		return go;
-	}
-
 	static void Scene()
 	{
 		GameObject cam = Build.Camera().gameObject;
 		cam.AddComponent<CameraFollow>().player = cam;
 		m = cam.AddComponent<ChillySkiMain>();
-		m.leftWall = Trigger("LeftWall").transform;
-		m.rightWall = Trigger("RightWall").transform;
+		m.leftWall = Build.Trigger("LeftWall").transform;
+		m.rightWall = Build.Trigger("RightWall").transform;
 		GameObject skier = Build.Obj("Skier", null, 0, 2, typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(TrailRenderer), typeof(CircleCollider2D));
 		skier.AddComponent<ChillySkiPlayer>().bonusPrefab = Host.Prefab(Build.Obj("Bonus", null, 0, 0, typeof(ChillySkiBonus)));
 		m.playerRB = skier.GetComponent<Rigidbody2D>();
 		m.bg = Build.Obj("Background").transform;
-		GameObject tree = Trigger("Tree");
+		GameObject tree = Build.Trigger("Tree");
 		Build.Obj("pine", tree.transform, 0, 0, typeof(SpriteRenderer));
 		m.obstaclePrefab = Host.Prefab(tree);
-		m.diamondPrefab = Host.Prefab(Trigger("Gem"));
+		m.diamondPrefab = Host.Prefab(Build.Trigger("Gem"));
 		m.pineSprites = new[] { new Sprite("pine1"), new Sprite("pine2") };
-		Trigger("Death", -30);
+		Build.Trigger("Death", null, 0, -30);
 		Build.Fill(m);
 	}
 
