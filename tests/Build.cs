@@ -11,7 +11,6 @@ static class Build
 {
 	public static void Reset(int seed = 1)
 	{
-		foreach (var e in Host.Errors) System.IO.File.AppendAllText("/tmp/errors.txt", e.ToString() + "\n");
 		Host.Reset();
 		foreach (Type t in typeof(_TheGame).Assembly.GetTypes())
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))

@@ -13,7 +13,7 @@ public class PongTests
 		GameObject cam = Build.Camera().gameObject;
 		cam.AddComponent<CameraFollow>().player = cam;
 		m = Build.Obj("Paddle", null, 0, 0, typeof(Rigidbody2D), typeof(BoxCollider2D)).AddComponent<PongMiniGameScript>();
-		m.GetComponent<Rigidbody2D>().isKinematic = true;
+		m.GetComponent<Rigidbody2D>().gravityScale = 0;
 		Build.Obj("PaddleSprite", m.transform, 0, 0, typeof(Animator));
 		m.balls = new Transform[4];
 		for (int i = 0; i < 4; i++)

@@ -9,9 +9,10 @@
 //   Host.Load(build)                   build scene objects; Awake/OnEnable run after build returns
 //   Host.Prefab(go, name)              make go a template (out of the scene), under its Resources name
 //   Host.Frame(n) / Host.Seconds(s)    run frames of 1/60 s unscaled
-//   Host.Pointer(x, y), Host.Press(), Host.Release(), Host.Key(code)   input for the next frame
+//   Host.Pointer(x, y), Host.PointAt(world), Host.Press(), Host.Release(), Host.Key(code)
+//                                      input for the next frame; Host.Tap(world) presses and releases
 //   Host.Contact(a, b), Host.EndContact(a, b)   a contact between two 2D colliders begins or ends
-//   Host.SceneBuilder                  called (inside Load) when SceneManager loads a scene
+//   Host.SceneBuilder                  builds a scene (inside Load) when SceneManager loads it
 //   Host.ActivityCalls, Host.OpenedUrls, Host.Quit   what was asked of the Android side
 using System;
 using System.Collections;
@@ -61,12 +62,14 @@ namespace UnityEngine
 		public static void Load(Action build)
 		{
 			bool was = loading;
+			var before = new HashSet<GameObject>(scene);
 			loading = true;
 			try { build(); }
 			finally { loading = was; }
 			if (!was)
 				foreach (GameObject go in scene.ToArray())
-					if (go.transform.parent == null && go.activeInHierarchy) Activate(go, true);
+					if (!before.Contains(go) && (go.transform.parent == null || before.Contains(go.transform.parent.gameObject)) && go.activeInHierarchy)
+						Activate(go, true);
 		}
 
 		/// <summary>Makes go (and its children) a template: out of the scene, found by Resources.Load under name.</summary>
@@ -76,9 +79,6 @@ namespace UnityEngine
 			if (name != null) resources[name] = go;
 			return go;
 		}
-
-		/// <summary>Registers a non-GameObject asset (a sprite, a clip) under its Resources name.</summary>
-		public static void Asset(string name, Object asset) { resources[name] = asset; }
 
 		public static void Pointer(float x, float y) { Input.mousePosition = new Vector3(x, y, 0); }
 		/// <summary>Puts the pointer over a world point, as the main camera sees it.</summary>
@@ -114,11 +114,8 @@ namespace UnityEngine
 		{
 			frame++;
 			Input.BeginFrame();
-			Time.unscaledDeltaTime = FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.unscaledTime += FrameTime;
-			Time.frameCount = frame;
 			RunStarts();
 			if (Time.timeScale > 0)
 			{
@@ -257,12 +254,11 @@ namespace UnityEngine
 			if (name == null) BuildScenes.TryGetValue(index, out name);
 			else foreach (var kv in BuildScenes) if (kv.Value == name) index = kv.Key;
 			foreach (GameObject go in scene.ToArray())
-				if (go.transform.parent == null && !go.dontDestroy) go.DestroyNow();
+				if (go.transform.parent == null) go.DestroyNow();
 			coroutines.RemoveAll(c => !c.owner);
 			invokes.RemoveAll(i => !i.owner);
 			SceneManager.active = new SceneManagement.Scene { name = name, buildIndex = index };
 			if (SceneBuilder != null) Load(() => SceneBuilder(name, index));
-			SceneManager.RaiseLoaded();
 		}
 	}
 
@@ -346,12 +342,6 @@ namespace UnityEngine
 			Host.delayedDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
 		}
 
-		public static void DontDestroyOnLoad(Object obj)
-		{
-			if (obj is GameObject g) g.dontDestroy = true;
-			else if (obj is Component c) c.gameObject.dontDestroy = true;
-		}
-
 		internal virtual void DestroyNow() { destroyed = true; }
 
 		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null, null);
@@ -389,8 +379,8 @@ namespace UnityEngine
 
 		static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
 		{
-			var go = new GameObject(src.name, src.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0], false);
-			go.tag = src.tag; go.layer = src.layer; go.activeSelfField = src.activeSelf;
+			var go = new GameObject(src.name, src.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]);
+			go.tag = src.tag; go.activeSelfField = src.activeSelf;
 			map[src] = go; map[src.transform] = go.transform;
 			go.transform.localPosition = src.transform.localPosition;
 			go.transform.localRotation = src.transform.localRotation;
@@ -465,17 +455,14 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfField = true;
 		internal bool inScene;
-		internal bool dontDestroy;
 		public string tag = "Untagged";
-		public int layer;
 		public Transform transform { get; private set; }
 		public GameObject gameObject => this;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, new Type[0], true) { }
-		public GameObject(string name, params Type[] components) : this(name, components, true) { }
+		public GameObject(string name) : this(name, new Type[0]) { }
 
-		internal GameObject(string name, Type[] types, bool addToScene)
+		public GameObject(string name, params Type[] types)
 		{
 			this.name = name;
 			bool rect = Array.IndexOf(types, typeof(RectTransform)) >= 0;
@@ -489,7 +476,6 @@ namespace UnityEngine
 
 		public bool activeSelf => activeSelfField;
 		public bool activeInHierarchy => inScene && !destroyed && activeSelfField && (transform.parentField == null || transform.parentField.gameObject.activeInHierarchy);
-		public bool isStatic;
 
 		public void SetActive(bool value)
 		{
@@ -498,8 +484,6 @@ namespace UnityEngine
 			activeSelfField = value;
 			if (was != activeInHierarchy && !Host.loading) Host.Activate(this, value);
 		}
-
-		public bool CompareTag(string t) => tag == t;
 
 		public Component AddComponent(Type t)
 		{
@@ -545,18 +529,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in Host.scene) if (go.tag == tag && go.activeInHierarchy) return go;
-			return null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			var l = new List<GameObject>();
-			foreach (GameObject go in Host.scene) if (go.tag == tag && go.activeInHierarchy) l.Add(go);
-			return l.ToArray();
-		}
 
 		internal override void DestroyNow()
 		{
@@ -580,7 +552,6 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-		public bool CompareTag(string t) => gameObject.tag == t;
 		public Component GetComponent(Type t) => gameObject.GetComponent(t);
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
@@ -614,7 +585,6 @@ namespace UnityEngine
 				}
 			}
 		}
-		public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -644,30 +614,21 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) { Host.coroutines.RemoveAll(c => c.owner == this && c.name == methodName); }
 		public void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; Host.coroutines.Remove(co); } }
 		public void StopCoroutine(IEnumerator routine) { Host.coroutines.RemoveAll(c => c.owner == this && c.routine == routine); }
-		public void StopAllCoroutines() { Host.coroutines.RemoveAll(c => c.owner == this); }
 
 		public void Invoke(string methodName, float time) => Host.invokes.Add(new InvokeCall { owner = this, name = methodName, due = Time.time + time });
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			Host.invokes.Add(new InvokeCall { owner = this, name = methodName, due = Time.time + time, rate = Math.Max(repeatRate, 1e-3f) });
 		public void CancelInvoke() => Host.invokes.RemoveAll(i => i.owner == this);
 		public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(i => i.owner == this && i.name == methodName);
-		public bool IsInvoking(string methodName) => Host.invokes.Exists(i => i.owner == this && i.name == methodName);
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
 	public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)]
-	public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
 	public static class Debug
 	{
 		public static void Log(object message) => Console.WriteLine(message);
-		public static void LogWarning(object message) => Console.WriteLine(message);
-		public static void LogError(object message) => Console.WriteLine(message);
 	}
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get => localPos; set => localPos = value; }
 		public Quaternion localRotation { get => localRot; set => localRot = value; }
 		public Vector3 localScale { get => scale; set => scale = value; }
-		public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
 
 		public Vector3 position
 		{
@@ -35,9 +34,9 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => parentField == null ? scale : Vector3.Scale(parentField.lossyScale, scale);
-		public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
-		public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
-		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.FromToRotation(Vector3.forward, value); }
+		public Vector3 right => rotation * Vector3.right;
+		public Vector3 up => rotation * Vector3.up;
+		public Vector3 forward => rotation * Vector3.forward;
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -54,7 +53,6 @@ namespace UnityEngine
 
 		static float Div(float a, float b) => b == 0 ? 0 : a / b;
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
 		public Transform parent { get => parentField; set => SetParent(value, true); }
 		public Transform root => parentField == null ? this : parentField.root;
@@ -62,7 +60,6 @@ namespace UnityEngine
 		public Transform GetChild(int i) => children[i];
 		public int GetSiblingIndex() => parentField == null ? Host.scene.FindAll(g => g.transform.parentField == null).IndexOf(gameObject) : parentField.children.IndexOf(this);
 		public void SetAsFirstSibling() { if (parentField != null) { parentField.children.Remove(this); parentField.children.Insert(0, this); } }
-		public void SetAsLastSibling() { if (parentField != null) { parentField.children.Remove(this); parentField.children.Add(this); } }
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
 		public Transform Find(string n)
@@ -121,13 +118,11 @@ namespace UnityEngine
 
 	public class RectTransform : Transform
 	{
-		public Vector2 sizeDelta;
 		public Vector2 anchoredPosition
 		{
 			get => new Vector2(localPosition.x, localPosition.y);
 			set => localPosition = new Vector3(value.x, value.y, localPosition.z);
 		}
-		public Rect rect => new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y);
 	}
 
 	public struct Rect
@@ -151,7 +146,6 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
 		public Color backgroundColor;
-		public float fieldOfView = 60f;
 
 		public static Camera main
 		{
@@ -168,7 +162,6 @@ namespace UnityEngine
 		}
 
 		public float aspect => (float)Screen.width / Screen.height;
-		public int pixelWidth => Screen.width;
 		public int pixelHeight => Screen.height;
 
 		public Vector3 ScreenToWorldPoint(Vector3 s)
@@ -185,9 +178,6 @@ namespace UnityEngine
 			return new Vector3(((w.x - c.x) / (2f * h * aspect) + 0.5f) * Screen.width, ((w.y - c.y) / (2f * h) + 0.5f) * Screen.height, w.z - c.z);
 		}
 
-		public Vector3 ViewportToWorldPoint(Vector3 v) => ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z));
-		public Vector3 WorldToViewportPoint(Vector3 w) { Vector3 s = WorldToScreenPoint(w); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
-
 		public Ray ScreenPointToRay(Vector3 s) => new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane)), transform.forward);
 	}
 
@@ -199,53 +189,30 @@ namespace UnityEngine
 		public Sprite(string name) { this.name = name; }
 	}
 
-	public class Texture : Object { }
-	public class Texture2D : Texture { }
-	public class Shader : Object { public static Shader Find(string n) => new Shader { name = n }; }
-
 	public class Material : Object
 	{
-		public Color color = Color.white;
-		public Texture mainTexture;
 		public Vector2 mainTextureOffset;
-		public Shader shader;
-		public Material() { }
-		public Material(Material m) { color = m.color; mainTexture = m.mainTexture; shader = m.shader; name = m.name; }
-		public Material(Shader s) { shader = s; }
-		public void SetColor(string n, Color c) { color = c; }
 	}
 
 	public class Mesh : Object
 	{
 		public Vector3[] vertices = new Vector3[0];
-		public int[] triangles = new int[0];
-		public Vector2[] uv = new Vector2[0];
 		public Color[] colors = new Color[0];
-		public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; }
-		public void RecalculateNormals() { }
-		public void RecalculateBounds() { }
 	}
 
 	public class MeshFilter : Component
 	{
 		public Mesh mesh = new Mesh();
-		public Mesh sharedMesh { get => mesh; set => mesh = value; }
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
 		public Material material = new Material();
-		public Material sharedMaterial { get => material; set => material = value; }
-		public Material[] materials { get => new[] { material }; set { if (value.Length > 0) material = value[0]; } }
 		public int sortingOrder;
-		public string sortingLayerName = "Default";
-		public int sortingLayerID;
 
 		/// <summary>A unit box at the object's position, times its lossy scale.</summary>
 		public Bounds bounds => new Bounds(transform.position, new Vector3(Math.Abs(transform.lossyScale.x), Math.Abs(transform.lossyScale.y), Math.Abs(transform.lossyScale.z)));
-		public bool isVisible => enabled && gameObject.activeInHierarchy && Camera.main != null &&
-			GeometryUtility.TestPlanesAABB(GeometryUtility.CalculateFrustumPlanes(Camera.main), bounds);
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -254,29 +221,17 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
-		public Vector2 size = Vector2.one;
-	}
-
-	public class LineRenderer : Renderer
-	{
-		public int positionCount;
-		public void SetPosition(int i, Vector3 p) { }
+		public bool flipX;
 	}
 
 	public class TrailRenderer : Renderer
 	{
 		public float time = 5f;
-		public bool emitting = true;
-		[NonSerialized] public int clears;
-		public void Clear() { clears++; }
 	}
 
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
-		public int fontSize;
 	}
 
 	public class AudioClip : Object
@@ -290,59 +245,37 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f, time;
-		public bool loop, mute, playOnAwake = true;
-		public Audio.AudioMixerGroup outputAudioMixerGroup;
+		public float volume = 1f, pitch = 1f;
+		public bool mute;
 		public bool isPlaying { get; private set; }
 		[NonSerialized] public int plays;
 		[NonSerialized] public List<AudioClip> oneShots = new List<AudioClip>();
-		/// <summary>Every sound played, in order: the clip (or the source's own clip) with the pitch and volume at that moment.</summary>
+		/// <summary>The names of every clip played, in order, by Play (the source's own clip) or PlayOneShot.</summary>
 		[NonSerialized] public List<string> played = new List<string>();
 
 		public void Play() { isPlaying = true; plays++; played.Add(clip != null ? clip.name : "(clip)"); }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
-		public void UnPause() { isPlaying = true; }
-		public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1f);
-		public void PlayOneShot(AudioClip c, float volumeScale)
+		public void PlayOneShot(AudioClip c)
 		{
-			oneShots ??= new List<AudioClip>();
 			oneShots.Add(c);
 			played.Add(c != null ? c.name : "(null)");
 		}
 	}
 
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
-		public static bool pause;
-	}
-
 	/// <summary>Remembers the last state played and every state played, in order.</summary>
 	public class Animator : Behaviour
 	{
-		public float speed = 1f;
 		public string state;
 		[NonSerialized] public List<string> played = new List<string>();
-		[NonSerialized] public Dictionary<string, object> parameters = new Dictionary<string, object>();
-		public void Play(string stateName) { state = stateName; (played ??= new List<string>()).Add(stateName); }
-		public void Play(string stateName, int layer) => Play(stateName);
-		public void Play(string stateName, int layer, float normalizedTime) => Play(stateName);
+		public void Play(string stateName) { state = stateName; played.Add(stateName); }
 		public void StopPlayback() { }
-		public void SetTrigger(string n) { (parameters ??= new Dictionary<string, object>())[n] = true; }
-		public void SetBool(string n, bool v) { (parameters ??= new Dictionary<string, object>())[n] = v; }
-		public void SetInteger(string n, int v) { (parameters ??= new Dictionary<string, object>())[n] = v; }
-		public void SetFloat(string n, float v) { (parameters ??= new Dictionary<string, object>())[n] = v; }
 	}
 
 	public class Animation : Behaviour
 	{
 		public string state;
 		[NonSerialized] public List<string> played = new List<string>();
-		public bool isPlaying => state != null;
-		public bool Play() { (played ??= new List<string>()).Add(state ?? ""); return true; }
-		public bool Play(string n) { state = n; (played ??= new List<string>()).Add(n); return true; }
-		public void Stop() { state = null; }
+		public bool Play(string n) { state = n; played.Add(n); return true; }
 	}
 
 	/// <summary>Holds its settings and counts the particles emitted.</summary>
@@ -354,19 +287,13 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; } = true;
 		[NonSerialized] public int emitted;
 		[NonSerialized] public int plays;
-		public Color startColor = Color.white;
-		public float startSize = 1f, startSpeed = 5f, startLifetime = 5f;
 
 		public void Emit(int count) { emitted += count; }
 		public void Play() { isPlaying = true; plays++; }
 		public void Play(bool withChildren) => Play();
 		public void Stop() { isPlaying = false; }
-		public void Stop(bool withChildren) => Stop();
-		public void Clear() { }
-		public void Pause() { isPlaying = false; }
 
 		public EmissionModule emission => new EmissionModule(this);
-		public MainModule main => new MainModule(this);
 
 		public struct EmissionModule
 		{
@@ -374,34 +301,11 @@ namespace UnityEngine
 			internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
 			public bool enabled { get => ps.emissionOn; set => ps.emissionOn = value; }
 		}
-
-		public struct MainModule
-		{
-			readonly ParticleSystem ps;
-			internal MainModule(ParticleSystem ps) { this.ps = ps; }
-			public MinMaxGradient startColor { get => new MinMaxGradient(ps.startColor); set => ps.startColor = value.color; }
-			public float simulationSpeed { get => ps.playbackSpeed; set => ps.playbackSpeed = value; }
-		}
-
-		public struct MinMaxGradient
-		{
-			public Color color;
-			public MinMaxGradient(Color c) { color = c; }
-			public static implicit operator MinMaxGradient(Color c) => new MinMaxGradient(c);
-		}
 	}
 
-	public class ParticleSystemRenderer : Renderer { }
 }
 
 namespace UnityEngine.Audio
 {
-	public class AudioMixer : Object
-	{
-		public readonly Dictionary<string, float> values = new Dictionary<string, float>();
-		public bool SetFloat(string n, float v) { values[n] = v; return true; }
-		public bool GetFloat(string n, out float v) => values.TryGetValue(n, out v);
-	}
-
-	public class AudioMixerGroup : Object { public AudioMixer audioMixer; }
+	public class AudioMixer : Object { }
 }

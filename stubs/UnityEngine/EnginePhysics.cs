@@ -6,8 +6,6 @@ using System;
 namespace UnityEngine
 {
 	public enum ForceMode2D { Force, Impulse }
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-	public enum RigidbodyType2D { Dynamic, Kinematic, Static }
 
 	[Flags]
 	public enum RigidbodyConstraints
@@ -15,9 +13,6 @@ namespace UnityEngine
 		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16,
 		FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
 	}
-
-	[Flags]
-	public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
 
 	public struct Ray
 	{
@@ -47,14 +42,9 @@ namespace UnityEngine
 		public Vector3 size = Vector3.one;
 	}
 
-	public class SphereCollider : Collider { public float radius = 0.5f; }
-	public class MeshCollider : Collider { }
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity;
-		public bool isKinematic, useGravity = true;
-		public float mass = 1f;
 		public RigidbodyConstraints constraints;
 		public bool freezeRotation;
 	}
@@ -73,7 +63,7 @@ namespace UnityEngine
 				{
 					if (!(c is Collider col) || !col.enabled || c.destroyed) continue;
 					Vector3 center = col is BoxCollider b ? go.transform.TransformPoint(b.center) : go.transform.position;
-					Vector3 size = col is BoxCollider b2 ? b2.size : col is SphereCollider s ? Vector3.one * s.radius * 2 : Vector3.one;
+					Vector3 size = col is BoxCollider b2 ? b2.size : Vector3.one;
 					Vector3 ls = go.transform.lossyScale;
 					Vector3 half = new Vector3(Math.Abs(size.x * ls.x), Math.Abs(size.y * ls.y), Math.Abs(size.z * ls.z)) * 0.5f;
 					if (Slab(ray, center - half, center + half, out float d) && d < best)
@@ -112,79 +102,54 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
-		public Vector2 offset;
-		public Rigidbody2D attachedRigidbody => GetComponent<Rigidbody2D>();
-		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 	}
 
-	public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; }
-	public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
-	public class PolygonCollider2D : Collider2D { }
-	public class EdgeCollider2D : Collider2D { public Vector2[] points = new Vector2[0]; }
-	public class CapsuleCollider2D : Collider2D { public Vector2 size = Vector2.one; }
+	public class BoxCollider2D : Collider2D { }
+	public class CircleCollider2D : Collider2D { }
 
 	public struct ContactPoint2D
 	{
-		public Vector2 point, normal;
+		public Vector2 point;
 	}
 
 	public class Collision2D
 	{
 		public Collider2D collider { get; }
-		public Collider2D otherCollider { get; }
 		public GameObject gameObject => collider.gameObject;
 		public Transform transform => collider.transform;
 		public Rigidbody2D rigidbody => collider.GetComponent<Rigidbody2D>();
-		public Vector2 relativeVelocity;
 		public ContactPoint2D[] contacts;
 
 		internal Collision2D(Collider2D other, Collider2D self)
 		{
-			collider = other; otherCollider = self;
+			collider = other;
 			Vector2 p = (Vector2)other.transform.position + ((Vector2)self.transform.position - (Vector2)other.transform.position) * 0.5f;
-			contacts = new[] { new ContactPoint2D { point = p, normal = ((Vector2)self.transform.position - (Vector2)other.transform.position).normalized } };
-			Rigidbody2D a = self.GetComponent<Rigidbody2D>(), b = other.GetComponent<Rigidbody2D>();
-			relativeVelocity = (b != null ? b.velocity : Vector2.zero) - (a != null ? a.velocity : Vector2.zero);
+			contacts = new[] { new ContactPoint2D { point = p } };
 		}
 	}
 
-	/// <summary>Moved by its velocity, and by gravity times gravityScale when dynamic, each fixed step.</summary>
+	/// <summary>Moved by its velocity, and that by gravity times gravityScale, each fixed step.</summary>
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
 		public float angularVelocity;
 		public float gravityScale = 1f;
 		public float mass = 1f;
-		public float drag, angularDrag;
-		public bool simulated = true;
-		public bool freezeRotation;
-		public RigidbodyConstraints2D constraints;
-		public RigidbodyType2D bodyType;
-		public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
 
 		public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
-		public float rotation { get => transform.eulerAngles.z; set => transform.eulerAngles = new Vector3(0, 0, value); }
 
 		public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
 		public void AddForce(Vector2 force, ForceMode2D mode)
 		{
-			if (bodyType != RigidbodyType2D.Dynamic) return;
 			velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
 		}
-		public void AddTorque(float t) { angularVelocity += t / mass; }
 		public void MovePosition(Vector2 p) => position = p;
-		public void MoveRotation(float angle) => rotation = angle;
 
 		internal void Step(float dt)
 		{
-			if (!simulated || bodyType == RigidbodyType2D.Static) return;
-			if (bodyType == RigidbodyType2D.Dynamic) velocity += Physics2D.gravity * gravityScale * dt;
-			if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0) velocity.x = 0;
-			if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) velocity.y = 0;
+			velocity += Physics2D.gravity * gravityScale * dt;
 			Vector3 p = transform.position;
 			transform.position = new Vector3(p.x + velocity.x * dt, p.y + velocity.y * dt, p.z);
-			if (angularVelocity != 0 && !freezeRotation && (constraints & RigidbodyConstraints2D.FreezeRotation) == 0)
-				transform.Rotate(0, 0, angularVelocity * dt);
 		}
 	}
 

@@ -53,16 +53,12 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int b) => b == 0 && up;
 		public static bool GetMouseButton(int b) => b == 0 && (held || down);
 		public static bool GetKeyDown(KeyCode k) => keys.Contains(k);
-		public static bool GetKey(KeyCode k) => keys.Contains(k);
-		public static int touchCount => held ? 1 : 0;
 	}
 
 	public static class Time
 	{
-		public static float deltaTime, unscaledDeltaTime, time, unscaledTime, fixedDeltaTime = 0.02f, timeScale = 1f;
-		public static int frameCount;
-		public static float timeSinceLevelLoad => time;
-		internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = 0; timeScale = 1; fixedDeltaTime = 0.02f; frameCount = 0; }
+		public static float deltaTime, time, fixedDeltaTime = 0.02f, timeScale = 1f;
+		internal static void Reset() { deltaTime = time = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
 	}
 
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
@@ -70,13 +66,9 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static int width = 1280, height = 720;
-		public static float dpi = 320;
 		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-		public static int sleepTimeout;
 		internal static void Reset() { width = 1280; height = 720; orientation = ScreenOrientation.LandscapeLeft; }
 	}
-
-	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	/// <summary>In memory, for the run.</summary>
 	public static class PlayerPrefs
@@ -92,7 +84,6 @@ namespace UnityEngine
 		public static void SetFloat(string k, float v) { values[k] = v; }
 		public static void SetString(string k, string v) { values[k] = v; }
 		public static bool HasKey(string k) => values.ContainsKey(k);
-		public static void DeleteKey(string k) { values.Remove(k); }
 		public static void DeleteAll() { values.Clear(); }
 		public static void Save() { }
 	}
@@ -101,13 +92,9 @@ namespace UnityEngine
 	{
 		/// <summary>False: the stand-in plays the device, an Android build.</summary>
 		public static bool isEditor => false;
-		public static int targetFrameRate = -1;
-		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static void OpenURL(string url) { Host.OpenedUrls.Add(url); }
 		public static void Quit() { Host.Quit = true; }
 	}
-
-	public enum RuntimePlatform { Android = 11 }
 
 	public static class Resources
 	{
@@ -142,7 +129,6 @@ namespace UnityEngine
 		public void Dispose() { }
 	}
 
-	public static class Handheld { public static void Vibrate() { Host.ActivityCalls.Add(new AndroidCall { Method = "Handheld.Vibrate", Args = new object[0] }); } }
 }
 
 namespace UnityEngine.SceneManagement
@@ -153,17 +139,13 @@ namespace UnityEngine.SceneManagement
 		public int buildIndex { get; internal set; }
 	}
 
-	public enum LoadSceneMode { Single, Additive }
-
 	/// <summary>A scene loads at the end of the frame: its objects are destroyed, then Host.SceneBuilder builds the new one.</summary>
 	public static class SceneManager
 	{
 		internal static Scene active = new Scene { name = "mainScene", buildIndex = 0 };
-		public static event Action<Scene, LoadSceneMode> sceneLoaded;
 		public static Scene GetActiveScene() => active;
 		public static void LoadScene(string name) { Host.pendingScene = name; Host.pendingIndex = -1; }
 		public static void LoadScene(int index) { Host.pendingIndex = index; Host.pendingScene = null; }
-		internal static void RaiseLoaded() => sceneLoaded?.Invoke(active, LoadSceneMode.Single);
 	}
 }
 
@@ -171,15 +153,10 @@ namespace UnityEngine.EventSystems
 {
 	public class PointerEventData
 	{
-		public Vector2 position, delta;
-		public int pointerId;
+		public Vector2 position;
 	}
 
-	public interface IEventSystemHandler { }
-	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+	public interface IDragHandler { void OnDrag(PointerEventData eventData); }
 }
 
 namespace UnityEngine.UI
@@ -187,37 +164,18 @@ namespace UnityEngine.UI
 	public class Graphic : Behaviour
 	{
 		public Color color = Color.white;
-		public RectTransform rectTransform => transform as RectTransform;
 	}
 
 	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 
 	public class Image : Graphic
 	{
 		public Sprite sprite;
-		public float fillAmount = 1f;
 	}
 
-	public class RawImage : Graphic { }
+	public class Button : Behaviour { public bool interactable = true; }
 
-	public class Selectable : Behaviour { public bool interactable = true; }
-
-	public class Button : Selectable
-	{
-		public ButtonClickedEvent onClick = new ButtonClickedEvent();
-		public class ButtonClickedEvent
-		{
-			readonly List<Action> listeners = new List<Action>();
-			public void AddListener(Action a) => listeners.Add(a);
-			public void RemoveAllListeners() => listeners.Clear();
-			public void Invoke() { foreach (Action a in listeners.ToArray()) a(); }
-		}
-	}
-
-	public class Toggle : Selectable { public bool isOn; }
-	public class Slider : Selectable { public float value, minValue, maxValue = 1; }
 }
