@@ -31,11 +31,12 @@ public class BallJumpTests
 		Build.Fill(m);
 	}
 
-	static void Start(int music = 0)
+	static BallJumpMain Start(int music = 0)
 	{
 		Build.Reset();
 		PlayerPrefs.SetInt("musicOn", music); PlayerPrefs.SetInt("effectsOn", music);
 		Build.Portrait(Scene);
+		return m;
 	}
 
 	static Rigidbody2D Ball => m.player.GetComponent<Rigidbody2D>();
@@ -81,24 +82,7 @@ public class BallJumpTests
 	[Fact]
 	public void BallJumpRules()
 	{
-		// Music and effects off; Escape on the start menu goes home.
-		Start(1);
-		Assert.False(m.musicAsrc.isPlaying);
-		Assert.True(m.effectsAsrc.mute);
-		Build.Escape();
-		Host.Frame();
-		Assert.Equal("mainScene", SceneManager.GetActiveScene().name);
-		Assert.Equal(1, PlayerPrefs.GetInt("upaliMGames"));
-
-		// Escape during play pauses; ResumeGame resumes.
-		Start();
-		Assert.True(m.musicAsrc.isPlaying && !m.effectsAsrc.mute);
-		m.StartGame();
-		Build.Escape();
-		Assert.Equal(0, Time.timeScale);
-		Assert.True(m.exitMenu.activeSelf);
-		m.ResumeGame();
-		Assert.Equal(1, Time.timeScale);
+		Build.SharedRules(Start, g => g.StartGame());
 
 		// The walls are recycled 20 up as the ball climbs.
 		ClimbTo(31);

@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
 
 /// <summary>
 /// The one builder helper: resets the stand-in and the game's statics (a fresh app start), and
@@ -80,6 +82,34 @@ static class Build
 	public static Collider2D Coll(string name) => GameObject.Find(name).GetComponent<Collider2D>();
 	public static Collider2D Coll(Component c) => c.GetComponent<Collider2D>();
 	public static Collider2D Coll(GameObject go) => go.GetComponent<Collider2D>();
+
+	/// <summary>Checks the rules that every mini-game shares, through its own fields and methods: music and
+	/// effects follow musicOn/effectsOn (1 is off); Escape on the start menu goes home; Escape during play
+	/// pauses and ResumeGame resumes. start(music) loads the game's scene; the game is left playing.</summary>
+	public static T SharedRules<T>(Func<int, T> start, Action<T> play, bool home = true) where T : MonoBehaviour
+	{
+		T m = start(1);
+		Assert.False(Get<AudioSource>(m, "musicAsrc").isPlaying);
+		Assert.True(Get<AudioSource>(m, "effectsAsrc").mute);
+		if (home)
+		{
+			Escape();
+			Host.Frame();
+			Assert.Equal("mainScene", SceneManager.GetActiveScene().name);
+			Assert.Equal(1, PlayerPrefs.GetInt("upaliMGames"));
+		}
+		m = start(0);
+		Assert.True(Get<AudioSource>(m, "musicAsrc").isPlaying && !Get<AudioSource>(m, "effectsAsrc").mute);
+		play(m);
+		Escape();
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(Get<GameObject>(m, "exitMenu").activeSelf);
+		typeof(T).GetMethod("ResumeGame").Invoke(m, null);
+		Assert.Equal(1, Time.timeScale);
+		return m;
+	}
+
+	static F Get<F>(object o, string field) => (F)o.GetType().GetField(field).GetValue(o);
 
 	/// <summary>A portrait mini-game scene, built and loaded.</summary>
 	public static void Portrait(Action scene)

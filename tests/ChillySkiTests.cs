@@ -28,12 +28,13 @@ public class ChillySkiTests
 		Build.Fill(m);
 	}
 
-	static void Start(int music = 0)
+	static ChillySkiMain Start(int music = 0)
 	{
 		Build.Reset();
 		PlayerPrefs.SetInt("musicOn", music); PlayerPrefs.SetInt("effectsOn", music);
 		Build.Portrait(Scene);
 		Host.Seconds(0.2f);
+		return m;
 	}
 
 	static Collider2D Skier => Build.Coll(m.playerRB);
@@ -84,22 +85,7 @@ public class ChillySkiTests
 	[Fact]
 	public void ChillySkiRules()
 	{
-		Start(1);
-		Assert.False(m.musicAsrc.isPlaying);
-		Assert.True(m.effectsAsrc.mute);
-		Build.Escape();
-		Host.Frame();
-		Assert.Equal("mainScene", SceneManager.GetActiveScene().name);
-		Assert.Equal(1, PlayerPrefs.GetInt("upaliMGames"));
-
-		Start();
-		Assert.True(m.musicAsrc.isPlaying && !m.effectsAsrc.mute);
-		m.StartGame();
-		Build.Escape();
-		Assert.Equal(0, Time.timeScale);
-		Assert.True(m.exitMenu.activeSelf);
-		m.ResumeGame();
-		Assert.Equal(1, Time.timeScale);
+		Build.SharedRules(Start, g => g.StartGame());
 		// A wall ends the run too.
 		Host.Contact(Skier, Build.Coll(m.leftWall));
 		Host.Frame();

@@ -24,12 +24,13 @@ public class CubeEscapeTests
 		Build.Fill(m);
 	}
 
-	static void Start(int music = 0)
+	static CubeEscapeMainScript Start(int music = 0)
 	{
 		Build.Reset();
 		PlayerPrefs.SetInt("musicOn", music); PlayerPrefs.SetInt("effectsOn", music);
 		Build.Portrait(Scene);
 		Host.Seconds(0.2f);
+		return m;
 	}
 
 	/// <summary>Lets the block slide until it is this far (in track units) from the far end's stop, then taps.</summary>
@@ -64,21 +65,8 @@ public class CubeEscapeTests
 	[Fact]
 	public void CubeEscapeRules()
 	{
-		Start(1);
-		Assert.False(m.musicAsrc.isPlaying);
-		Assert.True(m.effectsAsrc.mute);
-		Build.Escape();
-		Host.Frame();
-		Assert.Equal("mainScene", SceneManager.GetActiveScene().name);
-		Assert.Equal(1, PlayerPrefs.GetInt("upaliMGames"));
-
 		// A stop past the end trims the overshoot.
-		Start();
-		m.StartGame();
-		Build.Escape();
-		Assert.Equal(0, Time.timeScale);
-		Assert.True(m.exitMenu.activeSelf);
-		m.ResumeGame();
+		Build.SharedRules(Start, g => g.StartGame());
 		TapAt(0.04f);
 		Assert.Equal("1", m.scoreDisplay.text);
 		Assert.InRange(m.player.lossyScale.y, 0.6f, 0.7f);

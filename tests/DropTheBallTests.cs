@@ -31,11 +31,12 @@ public class DropTheBallTests
 		Build.Fill(m);
 	}
 
-	static void Start(int music = 0)
+	static DropTheBallMain Start(int music = 0)
 	{
 		Build.Reset();
 		PlayerPrefs.SetInt("musicOn", music); PlayerPrefs.SetInt("effectsOn", music);
 		Build.Portrait(Scene);
+		return m;
 	}
 
 	static UpMovingBalls[] Active => m.balls.Where(b => b.gameObject.activeSelf).ToArray();
@@ -86,21 +87,7 @@ public class DropTheBallTests
 	[Fact]
 	public void DropTheBallRules()
 	{
-		Start(1);
-		Assert.False(m.musicAsrc.isPlaying);
-		Assert.True(m.effectsAsrc.mute);
-		Build.Escape();
-		Host.Frame();
-		Assert.Equal("mainScene", SceneManager.GetActiveScene().name);
-		Assert.Equal(1, PlayerPrefs.GetInt("upaliMGames"));
-
-		Start();
-		Assert.True(m.musicAsrc.isPlaying && !m.effectsAsrc.mute);
-		m.StartGame();
-		Build.Escape();
-		Assert.Equal(0, Time.timeScale);
-		Assert.True(m.exitMenu.activeSelf);
-		m.ResumeGame();
+		Build.SharedRules(Start, g => g.StartGame());
 		// A block showing the gem gives a diamond instead of a point.
 		UpMovingBalls block = Active[1];
 		block.GetComponent<Image>().sprite = m.gemSprite;

@@ -27,12 +27,13 @@ public class FootballTests
 		Build.Fill(m);
 	}
 
-	static void Start(int music = 0)
+	static FootballScript Start(int music = 0)
 	{
 		Build.Reset();
 		PlayerPrefs.SetInt("musicOn", music); PlayerPrefs.SetInt("effectsOn", music);
 		Host.Load(Scene);
 		Host.Frame();
+		return m;
 	}
 
 	static Collider2D Ball => Build.Coll(m.ball);
@@ -82,23 +83,8 @@ public class FootballTests
 	[Fact]
 	public void FootballRules()
 	{
-		Start(1);
-		Assert.False(m.musicAsrc.isPlaying);
-		Assert.True(m.effectsAsrc.mute);
-		Build.Escape();
-		Host.Frame();
-		Assert.Equal("mainScene", SceneManager.GetActiveScene().name);
-		Assert.Equal(1, PlayerPrefs.GetInt("upaliMGames"));
-
 		// Beating the AI gives 25 coins and a diamond.
-		Start();
-		Assert.True(m.musicAsrc.isPlaying && !m.effectsAsrc.mute);
-		m.StartGame(true);
-		Build.Escape();
-		Assert.Equal(0, Time.timeScale);
-		Assert.True(m.exitMenu.activeSelf);
-		m.ResumeGame();
-		Assert.Equal(1, Time.timeScale);
+		Build.SharedRules(Start, g => g.StartGame(true));
 		Goal("LeftGoal", 3);
 		Assert.Equal("You Win", m.winLoseText.text);
 		Assert.Equal(("25", "1"), (m.gameOverCoindDispay.text, m.gameOverDiamondDispay.text));

@@ -28,12 +28,13 @@ public class PongTests
 		Build.Fill(m);
 	}
 
-	static void Start(int music = 0)
+	static PongMiniGameScript Start(int music = 0)
 	{
 		Build.Reset();
 		PlayerPrefs.SetInt("musicOn", music); PlayerPrefs.SetInt("effectsOn", music);
 		Build.Portrait(Scene);
 		Host.Seconds(0.2f);
+		return m;
 	}
 
 	static Transform[] Active => m.balls.Where(b => b.gameObject.activeSelf).ToArray();
@@ -80,22 +81,7 @@ public class PongTests
 	[Fact]
 	public void PongRules()
 	{
-		Start(1);
-		Assert.False(m.musicAsrc.isPlaying);
-		Assert.True(m.effectsAsrc.mute);
-		Build.Escape();
-		Host.Frame();
-		Assert.Equal("mainScene", SceneManager.GetActiveScene().name);
-		Assert.Equal(1, PlayerPrefs.GetInt("upaliMGames"));
-
-		Start();
-		Assert.True(m.musicAsrc.isPlaying && !m.effectsAsrc.mute);
-		m.StartGame();
-		Build.Escape();
-		Assert.Equal(0, Time.timeScale);
-		Assert.True(m.exitMenu.activeSelf);
-		m.ResumeGame();
-		Assert.Equal(1, Time.timeScale);
+		Build.SharedRules(Start, g => g.StartGame());
 		// No more than three balls are served.
 		for (int i = 0; i < 100; i++) Hit(Active[0]);
 		Assert.Equal(3, Active.Length);

@@ -42,11 +42,12 @@ public class SnakeTests
 		Build.Fill(m);
 	}
 
-	static void Start(int music = 0)
+	static SnakeCamControl Start(int music = 0)
 	{
 		Build.Reset();
 		PlayerPrefs.SetInt("musicOn", music); PlayerPrefs.SetInt("effectsOn", music);
 		Build.Portrait(Scene);
+		return m;
 	}
 
 	static Transform Snake => head.transform.parent;
@@ -108,17 +109,8 @@ public class SnakeTests
 	[Fact]
 	public void SnakeRules()
 	{
-		Start(1);
-		Assert.False(m.musicAsrc.isPlaying);
-		Assert.True(m.effectsAsrc.mute);
-		Start();
-		Assert.True(m.musicAsrc.isPlaying && !m.effectsAsrc.mute);
-		m.StartGame();
-		Build.Escape();
-		Assert.Equal(0, Time.timeScale);
-		Assert.True(m.exitMenu.activeSelf && !SnakeCamControl.gameOn);
-		m.ResumeGame();
-		Assert.True(Time.timeScale == 1 && SnakeCamControl.gameOn);
+		Build.SharedRules(Start, g => g.StartGame(), false);
+		Assert.True(SnakeCamControl.gameOn);
 
 		// A diamond roll turns its own lane's pickup into a diamond; every pickup gets a fresh sprite.
 		int farDiamonds = 0;

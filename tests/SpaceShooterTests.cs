@@ -35,12 +35,13 @@ public class SpaceShooterTests
 		Build.Fill(m);
 	}
 
-	static void Start(int music = 0)
+	static SpaceShooterScript Start(int music = 0)
 	{
 		Build.Reset();
 		PlayerPrefs.SetInt("musicOn", music); PlayerPrefs.SetInt("effectsOn", music);
 		Build.Portrait(Scene);
 		Host.Seconds(0.2f);
+		return m;
 	}
 
 	static GameObject[] Meteors => m.meteors.Where(x => x.activeSelf).ToArray();
@@ -98,23 +99,8 @@ public class SpaceShooterTests
 	[Fact]
 	public void SpaceShooterRules()
 	{
-		Start(1);
-		Assert.False(m.musicAsrc.isPlaying);
-		Assert.True(m.effectsAsrc.mute);
-		Build.Escape();
-		Host.Frame();
-		Assert.Equal("mainScene", SceneManager.GetActiveScene().name);
-		Assert.Equal(1, PlayerPrefs.GetInt("upaliMGames"));
-
-		Start();
-		Assert.True(m.musicAsrc.isPlaying && !m.effectsAsrc.mute);
-		m.StartGame();
-		Host.Seconds(2.5f);
-		Build.Escape();
-		Assert.Equal(0, Time.timeScale);
-		Assert.True(m.exitMenu.activeSelf && !SpaceShooterScript.gameOn);
-		m.ResumeGame();
-		Assert.True(Time.timeScale == 1 && SpaceShooterScript.gameOn);
+		Build.SharedRules(Start, g => { g.StartGame(); Host.Seconds(2.5f); });
+		Assert.True(SpaceShooterScript.gameOn);
 		// The bottom edge returns what reaches it to its pool.
 		Host.Seconds(1);
 		GameObject meteor = Meteors[0];

@@ -39,15 +39,16 @@ public class StackTests
 		Build.Fill(m);
 	}
 
-	static void Start(int music = 0)
+	static StackMain Start(int music = 0)
 	{
 		Build.Reset();
 		PlayerPrefs.SetInt("musicOn", music); PlayerPrefs.SetInt("effectsOn", music);
 		Build.Portrait(Scene);
 		Host.Seconds(0.2f);
-		m.StartGame();
-		Host.Seconds(0.6f);
+		return m;
 	}
+
+	static void Play() { m.StartGame(); Host.Seconds(0.6f); }
 
 	static Transform Cube => Object.FindObjectsOfType<CubeScript>().Last().transform;
 
@@ -55,6 +56,7 @@ public class StackTests
 	public void CubesLandTrimmedThenAMissEndsTheGame()
 	{
 		Start();
+		Play();
 		Transform cube = Cube;
 		Assert.True(cube.position.x > -5);
 		float speed = StackMain.cubeSpeed;
@@ -84,15 +86,7 @@ public class StackTests
 	[Fact]
 	public void StackRules()
 	{
-		Start(1);
-		Assert.False(m.musicAsrc.isPlaying);
-		Assert.True(m.effectsAsrc.mute);
-		Build.Escape();
-		Assert.Equal(0, Time.timeScale);
-		Assert.True(m.exitMenu.activeSelf);
-		m.ResumeGame();
-		Assert.Equal(1, Time.timeScale);
-
+		Build.SharedRules(Start, g => Play());
 		// A stop within 0.025 of the centre snaps without a trim.
 		Transform cube = Cube;
 		float step = StackMain.cubeSpeed * Host.FrameTime;
@@ -104,15 +98,5 @@ public class StackTests
 		Assert.Equal(5, m.collisionEffect.emitted);
 		Assert.Contains(m.rightInCenter, m.effectsAsrc.oneShots);
 		Assert.Equal("1", m.scoreDisplay.text);
-
-		// Escape on the start menu goes home.
-		Build.Reset();
-		Build.Portrait(Scene);
-		Host.Seconds(0.2f);
-		Assert.True(m.musicAsrc.isPlaying && !m.effectsAsrc.mute);
-		Build.Escape();
-		Host.Frame();
-		Assert.Equal("mainScene", SceneManager.GetActiveScene().name);
-		Assert.Equal(1, PlayerPrefs.GetInt("upaliMGames"));
 	}
 }

@@ -33,15 +33,16 @@ public class StickHeroTests
 		Build.Fill(m);
 	}
 
-	static void Start(int music = 0)
+	static StickHeroScript Start(int music = 0)
 	{
 		Build.Reset();
 		PlayerPrefs.SetInt("musicOn", music); PlayerPrefs.SetInt("effectsOn", music);
 		Build.Portrait(Scene);
 		Host.Seconds(0.2f);
-		m.StartGame();
-		Host.Seconds(0.6f);
+		return m;
 	}
+
+	static void Play() { m.StartGame(); Host.Seconds(0.6f); }
 
 	static Collider2D Tip => Build.Coll(m.stick.GetChild(0));
 
@@ -58,6 +59,7 @@ public class StickHeroTests
 	public void StickReachesThePlatformAndTheHeroWalksAcross()
 	{
 		Start();
+		Play();
 		Assert.True(m.gameMenu.activeSelf);
 		float start = m.stick.localScale.y;
 		Host.Press(); Host.Frame(10);
@@ -91,10 +93,8 @@ public class StickHeroTests
 	[Fact]
 	public void StickHeroRules()
 	{
+		Build.SharedRules(Start, g => Play());
 		// A short stick drops the hero when he reaches its tip.
-		Start(1);
-		Assert.False(m.musicAsrc.isPlaying);
-		Assert.True(m.effectsAsrc.mute);
 		Drop();
 		Host.Contact(Tip, Build.Coll(m.player));
 		Assert.Equal(2, m.player.GetComponent<Rigidbody2D>().gravityScale);
@@ -105,7 +105,7 @@ public class StickHeroTests
 		// The bonus gives two points; a tap while walking flips the hero under the stick, where a
 		// diamond counts and a platform kills.
 		Start();
-		Assert.True(m.musicAsrc.isPlaying && !m.effectsAsrc.mute);
+		Play();
 		Drop(Build.Coll(m.platforms[1].GetChild(1)));
 		Assert.Equal("2", m.scoreDisplay.text);
 		Build.Click();
@@ -117,20 +117,5 @@ public class StickHeroTests
 		Host.Seconds(1.6f);
 		Assert.True(m.gameOverMenu.activeSelf);
 		Assert.Equal(("2", "1"), (m.gameOverCoindDispay.text, m.gameOverDiamondDispay.text));
-
-		// Escape during play pauses; on the start menu it goes home.
-		Start();
-		Build.Escape();
-		Assert.Equal(0, Time.timeScale);
-		Assert.True(m.exitMenu.activeSelf);
-		m.ResumeGame();
-		Assert.Equal(1, Time.timeScale);
-		Build.Reset();
-		Build.Portrait(Scene);
-		Host.Seconds(0.2f);
-		Build.Escape();
-		Host.Frame();
-		Assert.Equal("mainScene", SceneManager.GetActiveScene().name);
-		Assert.Equal(1, PlayerPrefs.GetInt("upaliMGames"));
 	}
 }
