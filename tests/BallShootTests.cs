@@ -51,9 +51,7 @@ public class BallShootTests
 
 	static void Start()
 	{
-		Build.Reset();
-		Screen.width = 720; Screen.height = 1280;
-		Host.Load(Scene);
+		Build.Portrait(Scene);
 		Host.Seconds(0.5f);
 	}
 

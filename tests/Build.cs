@@ -111,9 +111,12 @@ static class Build
 
 	static F Get<F>(object o, string field) => (F)o.GetType().GetField(field).GetValue(o);
 
-	/// <summary>A portrait mini-game scene, built and loaded.</summary>
-	public static void Portrait(Action scene)
+	/// <summary>A fresh start of a portrait mini-game scene, with music and effects on (0) or off (1).</summary>
+	public static void Portrait(Action scene, int music = 0)
 	{
+		Reset();
+		PlayerPrefs.SetInt("musicOn", music);
+		PlayerPrefs.SetInt("effectsOn", music);
 		Screen.width = 720; Screen.height = 1280;
 		Host.Load(scene);
 		Host.Frame();

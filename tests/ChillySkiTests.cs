@@ -30,9 +30,7 @@ public class ChillySkiTests
 
 	static ChillySkiMain Start(int music = 0)
 	{
-		Build.Reset();
-		PlayerPrefs.SetInt("musicOn", music); PlayerPrefs.SetInt("effectsOn", music);
-		Build.Portrait(Scene);
+		Build.Portrait(Scene, music);
 		Host.Seconds(0.2f);
 		return m;
 	}

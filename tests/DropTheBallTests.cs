@@ -33,9 +33,7 @@ public class DropTheBallTests
 
 	static DropTheBallMain Start(int music = 0)
 	{
-		Build.Reset();
-		PlayerPrefs.SetInt("musicOn", music); PlayerPrefs.SetInt("effectsOn", music);
-		Build.Portrait(Scene);
+		Build.Portrait(Scene, music);
 		return m;
 	}
 

@@ -44,9 +44,7 @@ public class SnakeTests
 
 	static SnakeCamControl Start(int music = 0)
 	{
-		Build.Reset();
-		PlayerPrefs.SetInt("musicOn", music); PlayerPrefs.SetInt("effectsOn", music);
-		Build.Portrait(Scene);
+		Build.Portrait(Scene, music);
 		return m;
 	}
 

@@ -37,9 +37,7 @@ public class SpaceShooterTests
 
 	static SpaceShooterScript Start(int music = 0)
 	{
-		Build.Reset();
-		PlayerPrefs.SetInt("musicOn", music); PlayerPrefs.SetInt("effectsOn", music);
-		Build.Portrait(Scene);
+		Build.Portrait(Scene, music);
 		Host.Seconds(0.2f);
 		return m;
 	}
