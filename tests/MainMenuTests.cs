@@ -16,7 +16,6 @@ public class MainMenuTests
 
 	static void ToMenu() { Build.Tap(Program.SplashTap); Host.Seconds(2); }
 	static void OpenToy() { UnityEngine.Object.FindObjectOfType<buttonStart>().selectButton(); Host.Seconds(2); }
-	static void Escape() { Host.Key(KeyCode.Escape); Host.Frame(); }
 
 	[Fact]
 	public void SplashMenuToyAndBack()
@@ -57,23 +56,23 @@ public class MainMenuTests
 		Program.Game.MiniGames2.SetActive(true);
 		Program.Game.NoVideoPanel.SetActive(true);
 		PlayerPrefs.SetInt("upaliMGames", 1);
-		Escape();
+		Build.Escape();
 		Assert.False(Program.Game.MoreGames1.activeSelf);
 		Assert.True(Program.Game.MiniGames2.activeSelf);
-		Escape();
+		Build.Escape();
 		Assert.False(Program.Game.MiniGames2.activeSelf);
 		Assert.Equal(0, PlayerPrefs.GetInt("upaliMGames", 1));
 		Assert.True(Program.Game.NoVideoPanel.activeSelf);
-		Escape();
+		Build.Escape();
 		Assert.False(Program.Game.NoVideoPanel.activeSelf);
 		Assert.True(Program.Menu.activeSelf);
-		Escape();
+		Build.Escape();
 		Assert.Equal(0, _TheGame.MenuInt);
 		Assert.True(Program.Splash.activeSelf);
 		Assert.False(Program.Menu.activeSelf);
-		Escape();
+		Build.Escape();
 		Assert.True(Program.Game.ExitPanel.activeSelf);
-		Escape();
+		Build.Escape();
 		Assert.False(Program.Game.ExitPanel.activeSelf);
 		Program.Game.ExitGame();
 		Assert.True(Host.Quit);
