@@ -54,6 +54,8 @@ public class BallShootMain : MonoBehaviour {
         defaultCannonRot = cannon0.transform.eulerAngles;
         nextBotColl = "BotColl1";
         activeCannon0 = true;
+        gameOn = false;
+        CannonScript.isBallThrown = false;
 
         // A stored 0 means on. A missing key also reads as 0, so music and effects default to on.
         if (PlayerPrefs.GetInt("musicOn") == 0)

@@ -13,7 +13,7 @@ public class CannonScript : MonoBehaviour {
     /// </summary>
     public static bool isBallThrown;
     public GameObject[] dots;
-    public float force = 10;
+    public float force = 14;
     public float dotsTimeStep = 0.1f;
     private bool aiming;
 

@@ -123,4 +123,31 @@ public class BallShootTests
 		Assert.True(main.gameMenu.activeSelf);
 		Assert.True(BallShootMain.gameOn);
 	}
+
+	[Fact]
+	public void ComingBackAfterLeavingAFlyingBallThroughHomeStartsAFreshRound()
+	{
+		Start();
+		main.StartGame();
+		Host.Seconds(0.3f);
+		Shoot();
+		Build.Escape();
+		Host.SceneBuilder = (name, index) => { if (name == "BallShoot") Scene(); else Program.BuildMainScene(); };
+		main.GoHome();
+		Host.Frame();
+		Object.FindObjectOfType<MiniGameSceneScript>().LoadScene(9);
+		Host.Seconds(1);
+		Assert.Equal("BallShoot", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+
+		// The start menu fires nothing; after Play the ball waits in Cannon0 and fires again.
+		Shoot();
+		Assert.Equal(Vector2.zero, main.ball.GetComponent<Rigidbody2D>().velocity);
+		Assert.DoesNotContain(main.pucanj, main.effectsAsrc.oneShots);
+		main.StartGame();
+		Host.Seconds(0.3f);
+		Assert.Equal(main.cannon0.transform.position, main.ball.transform.position);
+		Shoot();
+		Assert.True(main.ball.GetComponent<Rigidbody2D>().velocity.y > 0);
+		Assert.Contains(main.pucanj, main.effectsAsrc.oneShots);
+	}
 }
