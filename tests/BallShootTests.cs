@@ -64,8 +64,6 @@ public class BallShootTests
 		Host.Release(); Host.Frame();
 	}
 
-	static Collider2D Coll(string name) => GameObject.Find(name).GetComponent<Collider2D>();
-
 	[Fact]
 	public void ShootIntoTheOtherCannonScoresThenDeathEndsTheRound()
 	{
@@ -78,7 +76,7 @@ public class BallShootTests
 		Assert.Contains(main.pucanj, main.effectsAsrc.oneShots);
 		Assert.True(CannonScript.isBallThrown);
 
-		Host.Contact(main.ball.GetComponent<Collider2D>(), Coll("BotColl1"));
+		Host.Contact(main.ball.GetComponent<Collider2D>(), Build.Coll("BotColl1"));
 		Host.Frame(2);
 		Assert.Equal("1", main.scoreDisplay.text);
 		Assert.Same(main.cannon1, BallShootMain.currentActiveCannon);
@@ -88,7 +86,7 @@ public class BallShootTests
 		Assert.Equal(main.cannon1.transform.position, main.ball.transform.position);
 
 		Shoot();
-		Host.Contact(main.ball.GetComponent<Collider2D>(), Coll("Death"));
+		Host.Contact(main.ball.GetComponent<Collider2D>(), Build.Coll("Death"));
 		Host.Frame();
 		Assert.True(main.gameOverMenu.activeSelf);
 		Assert.Equal("1", main.gameOverCoindDispay.text);
@@ -108,7 +106,7 @@ public class BallShootTests
 		main.StartGame();
 		Host.Seconds(0.3f);
 		Shoot();
-		Host.Contact(main.ball.GetComponent<Collider2D>(), Coll("BotColl0"));
+		Host.Contact(main.ball.GetComponent<Collider2D>(), Build.Coll("BotColl0"));
 		Host.Frame();
 		Assert.False(BallShootMain.gameOn);
 		Assert.True(main.gameOverMenu.activeSelf);
