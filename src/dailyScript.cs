@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using UnityEngine.UI;
 
 /// <summary>
@@ -47,15 +48,17 @@ public class dailyScript : MonoBehaviour {
 		if (string.IsNullOrEmpty (lastPlayDateString)) {
 
 			// A missing date falls back to 1970, so the first launch always counts as a new day.
-			// Convert.ToString and ToDateTime use the current culture, so the stored text must
-			// parse under the same culture.
+			// The date is stored in the round-trip format, which reads the same under any language
+			// or region; a date stored earlier in the device's own format is read as before.
 			lastPlayDateString = Convert.ToString (new DateTime (1970, 1, 1, 0, 0, 0));
 			PlayerPrefs.SetInt ("upaliMGames", 1);
 			PlayerPrefs.Save ();
 		} else {
 			lastPlayDateString = PlayerPrefs.GetString (tempString);
 		}
-		DateTime lastPlayDate = Convert.ToDateTime (lastPlayDateString);
+		DateTime lastPlayDate;
+		if (!DateTime.TryParseExact (lastPlayDateString, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out lastPlayDate))
+			lastPlayDate = Convert.ToDateTime (lastPlayDateString);
 		DateTime currentTime = System.DateTime.Now;
 		TimeSpan timeDifference = currentTime.Subtract (lastPlayDate);
 		if (dayOutOfSeven < 7) {
@@ -158,7 +161,9 @@ public void dayCheck ()
 			lastPlayDateString = PlayerPrefs.GetString (tempString);
 		}
 		daysLeft = PlayerPrefs.GetInt ("daysLeft", 7);
-		DateTime lastPlayDate = Convert.ToDateTime (lastPlayDateString);
+		DateTime lastPlayDate;
+		if (!DateTime.TryParseExact (lastPlayDateString, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out lastPlayDate))
+			lastPlayDate = Convert.ToDateTime (lastPlayDateString);
 		DateTime currentTime = System.DateTime.Now;
 		TimeSpan timeDifference = currentTime.Subtract (lastPlayDate);
 				if (timeDifference.Days != 0) {
@@ -176,8 +181,9 @@ public void dayCheck ()
 										daysLeft--;
 										PlayerPrefs.SetInt ("daysLeft", daysLeft);
 										PlayerPrefs.Save ();
-										string lastPlayDateStrin = Convert.ToString (currentTime);
+										string lastPlayDateStrin = currentTime.ToString ("o");
 										PlayerPrefs.SetString (tempString, lastPlayDateStrin);
+										PlayerPrefs.Save ();
 										DailyPanel.SetActive (true);
 										int prevDay = dayOutOfSeven - 1;
 										// Marks the 0-based index of the day just granted.
@@ -212,7 +218,7 @@ public void dayCheck ()
 										dayOutOfSeven++;
 										PlayerPrefs.SetInt ("redniDan", dayOutOfSeven);
 										PlayerPrefs.Save ();
-										string lastPlayDateStrin = Convert.ToString (currentTime);
+										string lastPlayDateStrin = currentTime.ToString ("o");
 										PlayerPrefs.SetString (tempString, lastPlayDateStrin);
 										daysLeft--;
 										PlayerPrefs.SetInt ("daysLeft", daysLeft);

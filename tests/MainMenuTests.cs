@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -267,6 +268,24 @@ public class MainMenuTests
 		d = Launch(7, 1.05);
 		Assert.Equal(7, PlayerPrefs.GetInt("redniDan"));
 		Assert.False(d.DailyPanel.activeSelf);
+		// A grant's date reads the same after the device changes region: that day gives nothing more.
+		CultureInfo region = CultureInfo.CurrentCulture;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			Launch(2, 1.05);
+			string stored = PlayerPrefs.GetString("LastPlayDate");
+			CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+			Build.Reset();
+			PlayerPrefs.SetInt("redniDan", 3);
+			PlayerPrefs.SetString("LastPlayDate", stored);
+			Program.BuildMainScene();
+			Host.Seconds(1);
+			Assert.Empty(Host.Errors);
+			Assert.Equal(3, PlayerPrefs.GetInt("redniDan"));
+			Assert.True(Program.Splash.activeSelf);
+		}
+		finally { CultureInfo.CurrentCulture = region; }
 	}
 
 	[Fact]
