@@ -172,13 +172,10 @@ public class control : MonoBehaviour {
 			if (!magacinBool && brojMetaka > 0) 
 			{
 				StartCoroutine ("shootwait");
-				// In auto mode the slide cycles by itself 0.4 s after the shot.
-				yield return new WaitForSeconds (0.4f);
-				StartCoroutine ("repetirwait");
-				okidacA.Play ("trigStopanim");
 
 				// The icon is hidden for the current count before options() lowers it, so the
-				// matching icon goes out.
+				// matching icon goes out. The round is spent at the shot, so a second tap within
+				// the slide's cycle finds it gone.
 				if (brojMetaka == 1) 
 				{
 					metakD1.GetComponent<Renderer> ().enabled = false;
@@ -196,6 +193,10 @@ public class control : MonoBehaviour {
 					metakD4.GetComponent<Renderer> ().enabled = false;
 				}
 				options ();
+				// In auto mode the slide cycles by itself 0.4 s after the shot.
+				yield return new WaitForSeconds (0.4f);
+				StartCoroutine ("repetirwait");
+				okidacA.Play ("trigStopanim");
 			}
 		}
 		else if(brojMetaka > 0 && !magacinBool && repetirBool)

@@ -146,8 +146,8 @@ public class control3 : MonoBehaviour
 			gameObject.GetComponent<ParticleSystem>().Stop();
 		}
 		// particleEff is looked up here because OnEnable runs before Start, which deactivates it.
-		// GameObject.Find does not return inactive objects.
-		if (specEff)
+		// GameObject.Find does not return inactive objects, so it is looked up only once.
+		if (specEff && particleEff == null)
 		{
 			particleEff = GameObject.Find("particleEff");
 		}
@@ -471,7 +471,6 @@ public class control3 : MonoBehaviour
 		{
 			if (_TheGame.autoB)
 			{
-				StartCoroutine("shootwait");
 				repetirBool = true;
 				// Each renderer and energy check uses the count before options() decrements it. A
 				// bar is hidden when the count falls from 12 to 11, 8 to 7 or 4 to 3, and the red
@@ -549,6 +548,8 @@ public class control3 : MonoBehaviour
 					}
 				}
 				options();
+				// As in manual mode, shootwait sees the count after this shot.
+				StartCoroutine("shootwait");
 				yield return new WaitForSeconds(0.3f);
 				StartCoroutine("repetirwait");
 			}

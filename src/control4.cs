@@ -98,7 +98,8 @@ public class control4 : MonoBehaviour {
 			go.GetComponent<ParticleSystem>().Stop();
 		}
 
-		if(specEff){
+		// Looked up only once: after Start deactivates the effects, Find would not return them.
+		if(specEff && particleEff == null){
 			particleEff = GameObject.Find("particleEff");
 			particleEff2 = GameObject.Find("particleEff2");
 		}
@@ -242,7 +243,8 @@ public class control4 : MonoBehaviour {
 					StartCoroutine("repetirwait");
 				}
 
-					if(Hit.collider.gameObject.name == repetirGrenade.name){
+					// The grenade parts exist only with otherBullets.
+					if(otherBullets && Hit.collider.gameObject.name == repetirGrenade.name){
 					
 					StartCoroutine("repetirwaitGren");
 				}
@@ -253,7 +255,7 @@ public class control4 : MonoBehaviour {
 					
 					okidac.GetComponent<AudioSource>().Play();
 				}
-					if(Hit.collider.gameObject.name == grenadeTrigger.name){
+					if(otherBullets && Hit.collider.gameObject.name == grenadeTrigger.name){
 					
 					grenadeTriggerA.Play("trigStart");
 					
@@ -273,7 +275,7 @@ public class control4 : MonoBehaviour {
 				{
 					Puni();
 				}
-					if (Hit.collider.gameObject.name == granate.name)
+					if (otherBullets && Hit.collider.gameObject.name == granate.name)
 				{
 					PuniGranate();
 				}

@@ -54,7 +54,8 @@ public class control6 : MonoBehaviour
 	int count = 3;
     int countreklama = 0;
 	void OnEnable(){
-		if (specEff) {
+		// Looked up only once: after Start deactivates the effect, Find would not return it.
+		if (specEff && particleEff == null) {
 			particleEff = GameObject.Find ("particleEff");
 		}
 	}
@@ -252,7 +253,8 @@ public class control6 : MonoBehaviour
 		if (!zakljucano && !spustiCyl.chamberDown) {
 
 			
-			if (_TheGame.autoB) {
+			// An empty gun fires nothing in auto mode either: it falls to the empty shake below.
+			if (_TheGame.autoB && brojMetaka > 0) {
 				// The round is hidden before the decrement, so the renderer matching the pre-shot
 				// count is the one removed.
 				if (brojMetaka == 1) {

@@ -49,10 +49,11 @@ public class ToyGunTests
 		Tap("okidac");
 		Assert.Equal(1, c.brojMetaka);
 		Assert.Equal(0, c.shoot.GetComponent<AudioSource>().plays);
-		// Auto mode fires without racking; with vibrate on the shot asks the activity to vibrate.
+		// Auto mode fires without racking; with vibrate on the shot asks the activity to vibrate. A
+		// second pull within the slide's cycle finds the round spent.
 		_TheGame.autoB = true;
 		_TheGame.vibrateB = true;
-		Tap("okidac", 1);
+		Tap("okidac", 0.2f); Tap("okidac", 1);
 		Assert.Equal(0, c.brojMetaka);
 		Assert.Equal(1, c.shoot.GetComponent<AudioSource>().plays);
 		Assert.Equal(1, Build.Count("Vibrate"));
@@ -201,6 +202,11 @@ public class ToyGunTests
 		Assert.Equal(0, Build.Count("reklama_Home_NoAdmob"));
 		Tap("magacin");
 		Assert.Equal(1, Build.Count("reklama_Home_NoAdmob"));
+		// In auto mode a pull on the emptied gun fires nothing.
+		_TheGame.autoB = true;
+		Tap("magacin");
+		Fire(10);
+		Assert.Equal(36, Shots());
 	}
 
 	static readonly string[] grenades = { "granata1", "granata2", "granata3", "grenadeobj", "grenadeTrigger", "RepetirGrenade", "grenadeShoot" };
@@ -239,6 +245,10 @@ public class ToyGunTests
 		Tap("okidac");
 		Assert.Equal(13, g.brojMetaka);
 		Assert.Contains("shoot", Build.Played(g.shoot));
+		// Without grenades the rifle part still answers taps.
+		g = Gun<control4>(r => r.noLock = true);
+		Tap("magacin"); Tap("repetir"); Tap("okidac");
+		Assert.Equal(13, g.brojMetaka);
 	}
 
 	static control6 Revolver()
@@ -301,6 +311,11 @@ public class ToyGunTests
 		Tap("kocnica");
 		Tap("okidac");
 		Assert.Equal(9, control6.brojMetaka);
+		// In auto mode an empty gun only shakes.
+		_TheGame.autoB = true;
+		for (int i = 0; i < 10; i++) Tap("okidac", 0.3f);
+		Assert.Equal(0, control6.brojMetaka);
+		Assert.Equal("shakeEmpty", Gun());
 	}
 
 	[Fact]
