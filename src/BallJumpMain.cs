@@ -184,7 +184,7 @@ public class BallJumpMain : MonoBehaviour {
             {
                 GoHome();
             }
-            else if (gameMenu.activeSelf)
+            else if (gameMenu.activeSelf && !exitMenu.activeSelf)
             {
                 // Pauses the game by stopping time; ResumeGame sets it back to 1.
                 Time.timeScale = 0;
@@ -205,7 +205,7 @@ public class BallJumpMain : MonoBehaviour {
 
         if (gameOn)
         {
-			if (Input.GetMouseButtonDown(0))
+			if (Input.GetMouseButtonDown(0) && !exitMenu.activeSelf)
 			{
 				clickCtrl += 1;
 				effectsAsrc.PlayOneShot(tapSound);

@@ -37,7 +37,8 @@ public class BallJumpPlayer : MonoBehaviour
     {
         if (BallJumpMain.gameOn)
         {
-            if (Input.GetMouseButtonDown(0))
+            // A tap on the exit menu's buttons does not push the ball while the game is paused.
+            if (Input.GetMouseButtonDown(0) && !BallJumpMain.Instance.exitMenu.activeSelf)
             {
                 if (goRight)
                 {

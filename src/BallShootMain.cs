@@ -209,7 +209,7 @@ public class BallShootMain : MonoBehaviour {
             {
                 GoHome();
             }
-            else if (gameMenu.activeSelf)
+            else if (gameMenu.activeSelf && !exitMenu.activeSelf)
             {
                 // A timeScale of 0 also halts physics and Invoke timers until ResumeGame sets it
                 // back to 1.

@@ -25,8 +25,9 @@ public class CannonScript : MonoBehaviour {
 
     void Update()
     {
-        // A finished round leaves the ball where it fell.
-        if (!BallShootMain.gameOn || isBallThrown)
+        // A finished round leaves the ball where it fell, and a tap on the exit menu's buttons
+        // neither aims nor fires.
+        if (!BallShootMain.gameOn || isBallThrown || BallShootMain.Instance.exitMenu.activeSelf)
             return;
 
         GameObject ball = BallShootMain.Instance.ball;

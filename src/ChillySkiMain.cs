@@ -290,7 +290,7 @@ public class ChillySkiMain : MonoBehaviour
             {
                 GoHome();
             }
-            else if (gameMenu.gameObject.activeSelf)
+            else if (gameMenu.gameObject.activeSelf && !exitMenu.activeSelf)
             {
                 // Pausing freezes time and also clears gameOn, so taps cannot steer while the exit
                 // menu is open.
@@ -344,7 +344,9 @@ public class ChillySkiMain : MonoBehaviour
     public void ResumeGame()
     {
         exitMenu.SetActive(false);
-        gameOn = true;
+        // Leaving the exit menu from the game-over screen must not restart play.
+        if (!gameOverMenu.activeSelf)
+            gameOn = true;
         Time.timeScale = 1;
     }
 
@@ -362,18 +364,18 @@ public class ChillySkiMain : MonoBehaviour
     /// <summary>
     /// With the second chance unused, this call only schedules a repeat call for the next frame.
     /// That repeat, with usedSecondChance set, shows the game-over menu. The sound, shake and
-    /// vibration play on both calls.
+    /// vibration play on the first call only.
     /// </summary>
     public void GameOver()
     {
         skiiLoop.Stop();
-        effectsAsrc.PlayOneShot(gameOverSound);
-
-        CameraFollow.Instance.ShakeCamera(0.14f,0.5f);
-        CameraFollow.Instance.Vibrate();
         
         if(!usedSecondChance)
         {
+            effectsAsrc.PlayOneShot(gameOverSound);
+
+            CameraFollow.Instance.ShakeCamera(0.14f,0.5f);
+            CameraFollow.Instance.Vibrate();
             StartCoroutine(ActivateSecondChance());
         }
         else

@@ -287,7 +287,7 @@ public class CubeEscapeMainScript : MonoBehaviour
             {
                 GoHome();
             }
-            else if (gameMenu.activeSelf)
+            else if (gameMenu.activeSelf && !exitMenu.activeSelf)
             {
                 Time.timeScale = 0;
                 exitMenu.SetActive(true);
@@ -325,8 +325,8 @@ public class CubeEscapeMainScript : MonoBehaviour
             if (!emitedPaticles)
             {
                 // Emits one burst once the player passes the stop point in its direction of
-                // travel. A tap resets the flag.
-                if (playerCheckPos.y > 0 || playerCheckPos.x > 0)
+                // travel, which runs from the stop point toward moveToPos. A tap resets the flag.
+                if (moveToPos.y > playerCheckPos.y || moveToPos.x > playerCheckPos.x)
                 {
                     if (player.localPosition.y > playerCheckPos.y || player.localPosition.x > playerCheckPos.x)
                     {
@@ -334,7 +334,7 @@ public class CubeEscapeMainScript : MonoBehaviour
                         emitedPaticles = true;
                     }
                 }
-                else if (playerCheckPos.y < 0 || playerCheckPos.x < 0)
+                else if (moveToPos.y < playerCheckPos.y || moveToPos.x < playerCheckPos.x)
                 {
                     if (player.localPosition.y < playerCheckPos.y || player.localPosition.x < playerCheckPos.x)
                     {
@@ -356,7 +356,8 @@ public class CubeEscapeMainScript : MonoBehaviour
                 }
             }
 
-            if (Input.GetMouseButtonDown(0))
+            // A tap on the exit menu's buttons is not judged while the game is paused.
+            if (Input.GetMouseButtonDown(0) && !exitMenu.activeSelf)
             {
                 effectsAsrc.PlayOneShot(playerTapSound);
                 emitedPaticles = false;

@@ -40,7 +40,7 @@ public class CubeScript : MonoBehaviour
         move = true;
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if(move)
         {
@@ -55,7 +55,9 @@ public class CubeScript : MonoBehaviour
 
             transform.position = Vector3.MoveTowards(transform.position, target.position, StackMain.cubeSpeed * Time.deltaTime);
         }
-        if (Input.GetMouseButtonDown(0) && canClick)
+        // Read every frame, so no tap is missed; a tap on the exit menu's buttons does not drop the
+        // block.
+        if (Input.GetMouseButtonDown(0) && canClick && !StackMain.Instance.exitMenu.activeSelf)
         {
             canClick = false;
             // Only a drop inside one unit of the block below along the sliding axis lands.
@@ -181,7 +183,7 @@ public class CubeScript : MonoBehaviour
                 Rigidbody rigidbody = gameObject.AddComponent<Rigidbody>();
                 rigidbody.freezeRotation = true;
                 // The block can only drop straight down, with no tumbling and no drift in X or Z.
-                rigidbody.constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
+                rigidbody.constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation;
                 Invoke("GameOver",1.5f);
             }
 

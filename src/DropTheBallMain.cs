@@ -260,7 +260,7 @@ public class DropTheBallMain : MonoBehaviour
 			{
 				GoHome();
 			}
-			else if(gameMenu.gameObject.activeSelf)
+			else if(gameMenu.gameObject.activeSelf && !exitMenu.activeSelf)
 			{
 				// Pauses physics and Invoke timers while the exit menu is open; ResumeGame
 				// restores the scale to 1.
@@ -281,8 +281,9 @@ public class DropTheBallMain : MonoBehaviour
 
 
 
-		// played blocks a second launch until ResetBallPosition clears it.
-		if(gameOn && !played)
+		// played blocks a second launch until ResetBallPosition clears it. No aim or launch while
+		// the exit menu pauses the game.
+		if(gameOn && !played && !exitMenu.activeSelf)
 		{
 			if(Input.GetMouseButton (0))
 			{

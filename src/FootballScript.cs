@@ -145,7 +145,7 @@ public class FootballScript : MonoBehaviour
 			{
 				GoHome();
 			}
-			else if(gamePanel.activeSelf)
+			else if(gamePanel.activeSelf && !exitMenu.activeSelf)
 			{
 				Time.timeScale=0;
 				exitMenu.SetActive(true);

@@ -72,6 +72,18 @@ public class MeteorScript : MonoBehaviour
             rotationSpeed = Random.Range(-25f, -50f);
         }
     }
+
+    /// <summary>
+    /// A diamond leaving play any way, shot, fallen, crashed or cleared at game over, lets the
+    /// next diamond spawn.
+    /// </summary>
+    void OnDisable()
+    {
+        if (thisRend.sprite == SpaceShooterScript.Instance.diamondSprite)
+        {
+            hasDiamondActive = false;
+        }
+    }
     void Update()
     {
         if (SpaceShooterScript.gameOn)

@@ -165,7 +165,7 @@ public class PongMiniGameScript : MonoBehaviour
             {
                 GoHome();
             }
-            else if (gameMenu.activeSelf)
+            else if (gameMenu.activeSelf && !exitMenu.activeSelf)
             {
                 Time.timeScale = 0f;
                 exitMenu.SetActive(true);
@@ -245,18 +245,22 @@ public class PongMiniGameScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Balls come from a fixed pool used round-robin; if more are requested than the pool holds, an
-    /// active ball is reused and moved.
+    /// Balls come from a fixed pool used round-robin, skipping balls still in play; if more are
+    /// requested than the pool holds, an active ball is reused and moved.
     /// </summary>
     public void SpawnBall()
     {
         if (gameOn)
         {
+            for (int i = 0; i < balls.Length && balls[ballIdex].gameObject.activeSelf; i++)
+            {
+                ballIdex = (ballIdex + 1) % balls.Length;
+            }
             balls[ballIdex].gameObject.SetActive(true);
             balls[ballIdex].position = new Vector2(Random.Range(playerLeftClampX, playerRightClampX), ballSpawner.position.y);
+            // The velocity left from earlier use is cleared, so every serve gets the same impulse.
+            balls[ballIdex].GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             balls[ballIdex].GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-1.5f, 1.5f), -5f), ForceMode2D.Impulse);
-            // Balls keep their velocity from earlier use, so this impulse adds to any leftover
-            // motion.
             balls[ballIdex].GetComponent<SpriteRenderer>().sprite = ballSprites[Random.Range(0, ballSprites.Length)];
             numberOfBalls++;
             ballIdex++;
@@ -333,12 +337,12 @@ public class PongMiniGameScript : MonoBehaviour
     public void GameOver()
     {
         DeactivateAllBalls();
-        effectsAsrc.PlayOneShot(gameOverSound);
         gameOn = false;
         // The first game over defers to a coroutine that marks the chance as used and calls
         // GameOver again one frame later, so the second pass shows the results.
         if (!usedSecondChance)
         {
+            effectsAsrc.PlayOneShot(gameOverSound);
             StartCoroutine(ActivateSecondChance());
         }
         else

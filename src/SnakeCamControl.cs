@@ -268,9 +268,9 @@ public class SnakeCamControl : MonoBehaviour
     /// </summary>
     public void GameOver()
     {
-        effectsAsrc.PlayOneShot(gameOverSound);
         if (!usedSecondChance)
         {
+            effectsAsrc.PlayOneShot(gameOverSound);
             StartCoroutine(ActivateSecondChance());
         }
         else
@@ -330,7 +330,7 @@ public class SnakeCamControl : MonoBehaviour
             {
                 LoadScene(2);
             }
-            else if (gameMenu.activeSelf)
+            else if (gameMenu.activeSelf && !exitMenu.activeSelf)
             {
                 Time.timeScale = 0f;
                 exitMenu.SetActive(true);

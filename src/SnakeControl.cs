@@ -148,8 +148,8 @@ public class SnakeControl : MonoBehaviour
                         
 
                         // Only exactly zero clears the block; if the game ended on this same step
-                        // the block stays.
-                        if (go == 0)
+                        // (the head was the last child) the block stays.
+                        if (go == 0 && parent.childCount > 1)
                         {
                             moveUp = true;
                             // This local shadows the field parent and refers to the block's group,

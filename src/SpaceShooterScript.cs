@@ -292,7 +292,7 @@ public class SpaceShooterScript : MonoBehaviour
             {
                 GoHome();
             }
-            else if (gameMenu.activeSelf)
+            else if (gameMenu.activeSelf && !exitMenu.activeSelf)
             {
                 // Pausing sets timeScale to zero; ResumeGame must restore it.
                 Time.timeScale = 0f;

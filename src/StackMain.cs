@@ -236,7 +236,7 @@ public class StackMain : MonoBehaviour
             {
                 GoHome();
             }
-            else if (gameMenu.activeSelf)
+            else if (gameMenu.activeSelf && !exitMenu.activeSelf)
             {
                 // Pausing sets timeScale to 0, so Time.deltaTime-driven motion and Invoke timers
                 // stop until ResumeGame sets it back to 1.

@@ -252,7 +252,7 @@ public class StickHeroScript : MonoBehaviour {
 		if (Input.GetKeyDown (KeyCode.Escape)) {
 			if (startMenu.activeSelf) {
 				GoHome ();
-			} else if (gameMenu.activeSelf) {
+			} else if (gameMenu.activeSelf && !exitMenu.activeSelf) {
 				Time.timeScale = 0;
 				exitMenu.SetActive (true);
 			} else if (exitMenu.activeSelf) {
@@ -266,7 +266,7 @@ public class StickHeroScript : MonoBehaviour {
 		if (gameOn) {
 			if (movePlayer && !isDead) {
 
-				if (Input.GetMouseButtonDown (0)) {
+				if (Input.GetMouseButtonDown (0) && !exitMenu.activeSelf) {
 					if (playerRotated == false) {
 						player.eulerAngles = new Vector3 (180, 0, 0);
 						playerRotated = true;
@@ -286,9 +286,14 @@ public class StickHeroScript : MonoBehaviour {
 				stickSize = startStickSize;
 			}
 		}
+		// The stick runs every frame, so no single-frame tap or release is missed, and a tap on
+		// the exit menu's buttons does not reach it.
+		if (!exitMenu.activeSelf) {
+			UpdateStick ();
+		}
 	}
 
-	void FixedUpdate(){
+	void UpdateStick(){
 
 		if (gameOn) {
 			if (!rotateStick && !movePlayer && !isDead) {

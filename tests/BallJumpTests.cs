@@ -81,6 +81,13 @@ public class BallJumpTests
 	public void BallJumpRules()
 	{
 		Build.SharedRules(Start, g => g.StartGame());
+		// While paused, a tap on the exit menu's buttons neither pushes the ball nor counts as a tap.
+		Build.Escape();
+		Vector2 v = Ball.velocity;
+		Build.Click();
+		Assert.Equal(v, Ball.velocity);
+		Assert.DoesNotContain(m.tapSound, m.effectsAsrc.oneShots);
+		Build.Escape();
 
 		// The walls are recycled 20 up as the ball climbs.
 		ClimbTo(31);

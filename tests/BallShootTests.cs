@@ -105,6 +105,9 @@ public class BallShootTests
 		// Falling back into the firing cannon ends the round.
 		main.StartGame();
 		Host.Seconds(0.3f);
+		// While paused, a drag on the exit menu fires nothing.
+		Build.Escape(); Shoot(); Build.Escape();
+		Assert.Equal(Vector2.zero, main.ball.GetComponent<Rigidbody2D>().velocity);
 		Shoot();
 		Host.Contact(main.ball.GetComponent<Collider2D>(), Build.Coll("BotColl0"));
 		Host.Frame();

@@ -85,7 +85,7 @@ static class Build
 
 	/// <summary>Checks the rules that every mini-game shares, through its own fields and methods: music and
 	/// effects follow musicOn/effectsOn (1 is off); Escape on the start menu goes home; Escape during play
-	/// pauses and ResumeGame resumes. start(music) loads the game's scene; the game is left playing.</summary>
+	/// pauses and a second Escape resumes. start(music) loads the game's scene; the game is left playing.</summary>
 	public static T SharedRules<T>(Func<int, T> start, Action<T> play, bool home = true) where T : MonoBehaviour
 	{
 		T m = start(1);
@@ -104,7 +104,7 @@ static class Build
 		Escape();
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(Get<GameObject>(m, "exitMenu").activeSelf);
-		typeof(T).GetMethod("ResumeGame").Invoke(m, null);
+		Escape();
 		Assert.Equal(1, Time.timeScale);
 		return m;
 	}

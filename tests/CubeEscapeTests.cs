@@ -65,6 +65,9 @@ public class CubeEscapeTests
 	{
 		// A stop past the end trims the overshoot.
 		Build.SharedRules(Start, g => g.StartGame());
+		// While paused, a tap on the exit menu's buttons is not judged.
+		Build.Escape(); Build.Click(); Build.Escape();
+		Assert.True(CubeEscapeMainScript.gameOn);
 		TapAt(0.04f);
 		Assert.Equal("1", m.scoreDisplay.text);
 		Assert.InRange(m.player.lossyScale.y, 0.6f, 0.7f);

@@ -86,6 +86,10 @@ public class DropTheBallTests
 	public void DropTheBallRules()
 	{
 		Build.SharedRules(Start, g => g.StartGame());
+		// While paused, a tap on the exit menu's buttons does not launch the ball.
+		Host.Seconds(1);
+		Build.Escape(); Build.Click(); Build.Escape();
+		Assert.Equal(Vector2.zero, m.ball.velocity);
 		// A block showing the gem gives a diamond instead of a point.
 		UpMovingBalls block = Active[1];
 		block.GetComponent<Image>().sprite = m.gemSprite;

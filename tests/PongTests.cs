@@ -80,6 +80,10 @@ public class PongTests
 	public void PongRules()
 	{
 		Build.SharedRules(Start, g => g.StartGame());
+		// A serve skips balls still in play, so losing two balls out of order keeps three in play.
+		for (int i = 0; i < 24; i++) Hit(Active[0]);
+		Lost(m.balls[1]); Lost(m.balls[2]);
+		Assert.Equal(3, Active.Length);
 		// No more than three balls are served.
 		for (int i = 0; i < 100; i++) Hit(Active[0]);
 		Assert.Equal(3, Active.Length);

@@ -52,6 +52,20 @@ public class SpaceShooterTests
 			Host.Contact(Build.Coll(m.bullets[i]), Build.Coll(meteor));
 	}
 
+	/// <summary>Returns the rocks to their pool through the bottom edge each second until a diamond
+	/// meteor shows, for up to five minutes.</summary>
+	static GameObject Diamond()
+	{
+		for (int i = 0; i < 300 && !Meteors.Any(IsDiamond); i++)
+		{
+			foreach (GameObject rock in Meteors) Host.Contact(Build.Coll("BottomEdge"), Build.Coll(rock));
+			Host.Seconds(1);
+		}
+		return Meteors.First(IsDiamond);
+	}
+
+	static bool IsDiamond(GameObject meteor) => meteor.GetComponent<SpriteRenderer>().sprite == m.diamondSprite;
+
 	[Fact]
 	public void ShipFiresWhileHeldBurstsMeteorsAndLosesLives()
 	{
@@ -104,9 +118,9 @@ public class SpaceShooterTests
 		GameObject meteor = Meteors[0];
 		Host.Contact(Build.Coll("BottomEdge"), Build.Coll(meteor));
 		Assert.False(meteor.activeSelf);
-		// A diamond meteor gives a diamond.
-		while (!Meteors.Any(x => x.GetComponent<SpriteRenderer>().sprite == m.diamondSprite)) Host.Seconds(1);
-		Burst(Meteors.First(x => x.GetComponent<SpriteRenderer>().sprite == m.diamondSprite));
+		// A diamond meteor that hits the ship lets the next one spawn; a shot one gives a diamond.
+		Host.Contact(Build.Coll(Diamond()), Build.Coll(m));
+		Burst(Diamond());
 		Assert.Equal("1", m.diamondsDisplay.text);
 		Assert.Equal("0", m.scoreDisplay.text);
 	}

@@ -106,6 +106,9 @@ public class StickHeroTests
 		Play();
 		Drop(Build.Coll(m.platforms[1].GetChild(1)));
 		Assert.Equal("2", m.scoreDisplay.text);
+		// While paused, a tap on the exit menu's buttons does not flip him.
+		Build.Escape(); Build.Click(); Build.Escape();
+		Assert.Equal(Vector3.zero, m.player.eulerAngles);
 		Build.Click();
 		Assert.NotEqual(Vector3.zero, m.player.eulerAngles);
 		Host.Contact(Build.Coll(m.player), Build.Coll(m.collectableDiamond));
