@@ -48,17 +48,13 @@ public class dailyScript : MonoBehaviour {
 		if (string.IsNullOrEmpty (lastPlayDateString)) {
 
 			// A missing date falls back to 1970, so the first launch always counts as a new day.
-			// The date is stored in the round-trip format, which reads the same under any language
-			// or region; a date stored earlier in the device's own format is read as before.
 			lastPlayDateString = Convert.ToString (new DateTime (1970, 1, 1, 0, 0, 0));
 			PlayerPrefs.SetInt ("upaliMGames", 1);
 			PlayerPrefs.Save ();
 		} else {
 			lastPlayDateString = PlayerPrefs.GetString (tempString);
 		}
-		DateTime lastPlayDate;
-		if (!DateTime.TryParseExact (lastPlayDateString, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out lastPlayDate))
-			lastPlayDate = Convert.ToDateTime (lastPlayDateString);
+		DateTime lastPlayDate = ReadDate (lastPlayDateString);
 		DateTime currentTime = System.DateTime.Now;
 		TimeSpan timeDifference = currentTime.Subtract (lastPlayDate);
 		if (dayOutOfSeven < 7) {
@@ -77,6 +73,17 @@ public class dailyScript : MonoBehaviour {
 			ShowBanner ();
 		}
 		print("dayOutOfSeven je " + dayOutOfSeven);
+	}
+
+	/// <summary>
+	/// The date is stored in the round-trip format, which reads the same under any language or
+	/// region; a date stored earlier in the device's own format is read as before.
+	/// </summary>
+	static DateTime ReadDate (string date) {
+		DateTime read;
+		if (DateTime.TryParseExact (date, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out read))
+			return read;
+		return Convert.ToDateTime (date);
 	}
 
 	/// <summary>
@@ -161,9 +168,7 @@ public void dayCheck ()
 			lastPlayDateString = PlayerPrefs.GetString (tempString);
 		}
 		daysLeft = PlayerPrefs.GetInt ("daysLeft", 7);
-		DateTime lastPlayDate;
-		if (!DateTime.TryParseExact (lastPlayDateString, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out lastPlayDate))
-			lastPlayDate = Convert.ToDateTime (lastPlayDateString);
+		DateTime lastPlayDate = ReadDate (lastPlayDateString);
 		DateTime currentTime = System.DateTime.Now;
 		TimeSpan timeDifference = currentTime.Subtract (lastPlayDate);
 				if (timeDifference.Days != 0) {
