@@ -140,10 +140,10 @@ public class control3 : MonoBehaviour
 	private void OnEnable()
 	{
 		// The loaded-magazine effect stays off until a magazine is inserted.
-		GameObject gameObject = GameObject.Find("Lightning2");
-		if (gameObject != null)
+		GameObject lightning2 = GameObject.Find("Lightning2");
+		if (lightning2 != null)
 		{
-			gameObject.GetComponent<ParticleSystem>().Stop();
+			lightning2.GetComponent<ParticleSystem>().Stop();
 		}
 		// particleEff is looked up here because OnEnable runs before Start, which deactivates it.
 		// GameObject.Find does not return inactive objects, so it is looked up only once.
@@ -385,10 +385,10 @@ public class control3 : MonoBehaviour
 			{
 				ReleaseA.Play("MagRelease");
 			}
-			GameObject gameObject = GameObject.Find("Lightning2");
-			if (gameObject != null)
+			GameObject lightning2 = GameObject.Find("Lightning2");
+			if (lightning2 != null)
 			{
-				gameObject.GetComponent<ParticleSystem>().Stop();
+				lightning2.GetComponent<ParticleSystem>().Stop();
 			}
 		}
 		else
@@ -396,10 +396,10 @@ public class control3 : MonoBehaviour
 			magacin.GetComponent<AudioSource>().PlayOneShot(clipUp);
 			Invoke("shakeUp", 0.4f);
 			magacinA.Play("up");
-			GameObject gameObject2 = GameObject.Find("Lightning2");
-			if (gameObject2 != null)
+			GameObject lightning2 = GameObject.Find("Lightning2");
+			if (lightning2 != null)
 			{
-				gameObject2.GetComponent<ParticleSystem>().Play();
+				lightning2.GetComponent<ParticleSystem>().Play();
 			}
 			if (energyDisplay)
 			{
@@ -689,11 +689,11 @@ public class control3 : MonoBehaviour
 		Debug.Log("flash function control3");
 		if (!Application.isEditor)
 		{
-			using (AndroidJavaClass androidJavaClass2 = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+			using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			{
-				using (AndroidJavaObject androidJavaObject2 = androidJavaClass2.GetStatic<AndroidJavaObject>("currentActivity"))
+				using (AndroidJavaObject androidJavaObject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
 				{
-					androidJavaObject2.Call("Flash", string.Empty);
+					androidJavaObject.Call("Flash", string.Empty);
 				}
 			}
 		}
@@ -780,14 +780,14 @@ public class control3 : MonoBehaviour
 			gunA.Play("shakeiddle");
 			if (brojMetaka == 0)
 			{
-				GameObject gameObject = GameObject.Find("Lightning2");
+				GameObject lightning2 = GameObject.Find("Lightning2");
 				if (lightning != null)
 				{
 					lightning.GetComponent<ParticleSystem>().Stop();
 				}
-				if (gameObject != null)
+				if (lightning2 != null)
 				{
-					gameObject.GetComponent<ParticleSystem>().Stop();
+					lightning2.GetComponent<ParticleSystem>().Stop();
 				}
 			}
 		}
@@ -813,7 +813,7 @@ public class control3 : MonoBehaviour
 	/// </summary>
 	private IEnumerator Moon()
 	{
-		if ((bool)magacin)
+		if (magacin)
 		{
 			magacin.GetComponent<AudioSource>().PlayOneShot(clipDown);
 			yield return new WaitForSeconds(0.5f);
