@@ -35,8 +35,7 @@ public class ChillySkiPlayer : MonoBehaviour
             mainScript.score++;
             mainScript.PlayBonusPoint();
             mainScript.RefreshScoreDisplay();
-            GameObject tmp = Instantiate(bonusPrefab, coll.transform.position, Quaternion.identity);
-            tmp.transform.position = coll.transform.position;
+            Instantiate(bonusPrefab, coll.transform.position, Quaternion.identity);
         }
     }
 }

@@ -67,7 +67,7 @@ public class FootballPlayerScript : MonoBehaviour ,IDragHandler
 			Vector2 pos;
 			RectTransformUtility.ScreenPointToLocalPointInRectangle (FootballScript.s_canvas .transform as RectTransform, ptData.position,Camera.main, out pos);
 
-			pos=FootballScript.s_canvas.transform.TransformPoint(pos);;
+			pos=FootballScript.s_canvas.transform.TransformPoint(pos);
 
 			thisBody.MovePosition(new Vector2(Mathf.Clamp(pos.x,xPosClamp.x,xPosClamp.y),Mathf.Clamp(pos.y, -3.85f, 3.85f)));
 		}
@@ -89,7 +89,7 @@ public class FootballPlayerScript : MonoBehaviour ,IDragHandler
 				{
 					// The random offsets, reset on each hit, make the AI aim off-centre.
 					transform.position = Vector3.MoveTowards(transform.position,new Vector3(FootballScript.s_ball.position.x+xOffset,FootballScript.s_ball.position.y+yOffset,FootballScript.s_ball.position.z),aiSpeed*Time.deltaTime);
-					thisBody.MovePosition((Vector2)new Vector3(Mathf.Clamp(transform.position.x,xPosClamp.x,xPosClamp.y),Mathf.Clamp(transform.position.y,-3.75f,3.75f)));
+					thisBody.MovePosition(new Vector2(Mathf.Clamp(transform.position.x,xPosClamp.x,xPosClamp.y),Mathf.Clamp(transform.position.y,-3.75f,3.75f)));
 				}
 			}	
 		}

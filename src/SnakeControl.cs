@@ -126,8 +126,8 @@ public class SnakeControl : MonoBehaviour
                         numberOfHits++;
                         // Remaining block value; a block named "5" takes five of these steps to
                         // reach zero.
-                        int go = blockValue - numberOfHits;
-                        blockText.text = go.ToString();
+                        int remainingValue = blockValue - numberOfHits;
+                        blockText.text = remainingValue.ToString();
                         goToDestroy.name = blockText.text;
 
                         // The head is always the last remaining child, so with one child left the
@@ -149,18 +149,16 @@ public class SnakeControl : MonoBehaviour
 
                         // Only exactly zero clears the block; if the game ended on this same step
                         // (the head was the last child) the block stays.
-                        if (go == 0 && parent.childCount > 1)
+                        if (remainingValue == 0 && parent.childCount > 1)
                         {
                             moveUp = true;
-                            // This local shadows the field parent and refers to the block's group,
-                            // not the snake's segment parent.
-                            Transform parent = goToDestroy.transform.parent;
+                            Transform blockGroup = goToDestroy.transform.parent;
 
-                            for (int j = 0; j < parent.childCount; j++)
+                            for (int j = 0; j < blockGroup.childCount; j++)
                             {
                                 // Colliders across the whole group are disabled so the remaining
                                 // blocks in the row cannot stop the snake again.
-                                parent.GetChild(j).GetComponent<BoxCollider2D>().enabled = false;
+                                blockGroup.GetChild(j).GetComponent<BoxCollider2D>().enabled = false;
                             }
 
                             goToDestroy.SetActive(false);

@@ -598,7 +598,7 @@ public class _toyInst : MonoBehaviour
 				Instantiate (pointObject, new Vector3 (p.x, p.y, 0), Quaternion.identity);
 				pointDistance += 0.5f;
 			}
-			armAngle += (2.0f / (float)spiralNumber) * Mathf.PI;
+			armAngle += (2.0f / spiralNumber) * Mathf.PI;
 			pointDistance = 5.5f;
 			yield return new WaitForSeconds (.02f);
 

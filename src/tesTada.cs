@@ -59,13 +59,13 @@ public class tesTada : MonoBehaviour {
 
 			for(int point=0; point<spiralLength; point++)
 			{			
-				Vector2 randomPos;	
+				Vector2 spiralPos;	
 				// Radius and angle both grow with pointDistance, so each arm spirals out. Points
 				// are 0.5 apart: 25 points reach a radius of 12.
-				randomPos.x = pointDistance * Mathf.Cos(pointDistance + armAngle);
-				randomPos.y = pointDistance * Mathf.Sin(pointDistance + armAngle);;
+				spiralPos.x = pointDistance * Mathf.Cos(pointDistance + armAngle);
+				spiralPos.y = pointDistance * Mathf.Sin(pointDistance + armAngle);
 
-				Instantiate (pointObject, new Vector3 (randomPos.x, randomPos.y, 0), Quaternion.identity);
+				Instantiate (pointObject, new Vector3 (spiralPos.x, spiralPos.y, 0), Quaternion.identity);
 
 				pointDistance += 0.5f;
 
